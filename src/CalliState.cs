@@ -1,0 +1,7 @@
+/// <summary>
+/// States for a character named Calli.
+/// </summary>
+public enum CalliState {
+    moving,
+    damaged
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Responds to ItemCollision_Bounce by invoking its events; "hit" stays true only until LateUpdate
+/// of the same frame.
+/// </summary>
+public class EnemyScript : MonoBehaviour
+{
+    public float bounceStrength;
+    public UnityEvent methods;
+    public Transform bouncePoint;
+    public bool hit;
+    public bool deadly;
+
+    public void Hit()
+    {
+        methods.Invoke();
+        hit = true;
+    }
+
+    /// <summary>
+    /// Clears the flag every frame, so other scripts must read "hit" after Hit and before
+    /// LateUpdate.
+    /// </summary>
+    public void LateUpdate()
+    {
+        hit = false;
+    }
+
+
+    public virtual void Start()
+    {
+
+    }
+
+    public virtual void Awake()
+    {
+        // Awake and OnEnable both subscribe, so Hit can run twice per bounce.
+        Observer.ItemCollision_Bounce += Hit;
+    }
+
+    public virtual void OnDestroy()
+    {
+        Observer.ItemCollision_Bounce -= Hit;
+    }
+
+    public virtual void Update()
+    {
+
+    }
+
+    #region subscribe
+
+    /// <summary>
+    /// Subscribing functions onto OnEnable() / OnDisable()
+    /// </summary>
+    public virtual void OnEnable()
+    {
+        
+        Observer.ItemCollision_Bounce += Hit;
+
+    }
+
+    public virtual void OnDisable()
+    {
+        
+        Observer.ItemCollision_Bounce -= Hit;
+    }
+
+
+
+    #endregion
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays sword and scythe sounds on item collision events and starts the current song track.
+/// </summary>
+public class FinalUpdateScript : MonoBehaviour
+{
+    public AudioSource aSourceSword;
+    public AudioSource aSourceScythe;
+
+    public void PlaySword()
+    {
+        aSourceSword.Play();
+    }
+
+    public void PlayScythe()
+    {
+        aSourceScythe.Play();
+    }
+
+    public void PlayMusic()
+    {
+        MusicManager.musicManager.PlayTrack(GameManager.song);
+    }
+
+    public virtual void Start()
+    {
+
+    }
+
+    public virtual void Awake()
+    {
+        // Awake and OnEnable both subscribe, so each sound can be started twice per event.
+        Observer.ItemCollision_PlaySword += PlaySword;
+        // The shuriken event plays the scythe source.
+        Observer.ItemCollision_PlayShuriken += PlayScythe;
+    }
+
+    public virtual void OnDestroy()
+    {
+        Observer.ItemCollision_PlaySword -= PlaySword;
+        Observer.ItemCollision_PlayShuriken -= PlayScythe;
+    }
+
+    public virtual void Update()
+    {
+
+    }
+
+    #region subscribe
+
+    /// <summary>
+    /// Subscribing functions onto OnEnable() / OnDisable()
+    /// </summary>
+    public virtual void OnEnable()
+    {
+        
+        Observer.ItemCollision_PlaySword += PlaySword;
+        Observer.ItemCollision_PlayShuriken += PlayScythe;
+
+    }
+
+    public virtual void OnDisable()
+    {
+        
+        Observer.ItemCollision_PlaySword -= PlaySword;
+        Observer.ItemCollision_PlayShuriken -= PlayScythe;
+    }
+
+
+
+    #endregion
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+/// <summary>
+/// Gravity source whose direction is a fixed vector, points toward a center, or follows a
+/// transform's down axis.
+/// </summary>
+public class GravityOverride : MonoBehaviour
+{
+    public Vector2 gravDir;
+    public Transform gravCenter;
+    public Transform gravDirTransform;
+    public int importance;
+    public bool reverse;
+    // Start is called before the first frame update
+    public virtual void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    public virtual void Update()
+    {
+        // A center overrides gravDir each frame, but GetGravDir overrides it again when
+        // gravDirTransform is set.
+        if(gravCenter != null)
+        {
+            gravDir = gravCenter.position - transform.position;
+        }
+    }
+
+    public virtual Vector3 GetGravDir(Vector2 position)
+    {
+        if(gravDirTransform != null)
+        {
+            gravDir = -gravDirTransform.up;
+        }
+        // The position argument is unused; the same direction is returned for every point.
+        Vector3 f = gravDir;
+        if (reverse)
+        {
+            return -f;
+        }
+        return f;
+    }
+
+    public virtual void Awake()
+    {
+        
+
+    }
+
+    public virtual void OnDestroy()
+    {
+        
+    }
+
+    #region subscribe
+
+    /// <summary>
+    /// Subscribing functions onto OnEnable() / OnDisable()
+    /// </summary>
+    public virtual void OnEnable()
+    {
+        
+
+    }
+
+    public virtual void OnDisable()
+    {
+        
+    }
+
+
+
+    #endregion
+}

@@ -1,0 +1,140 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves sideways at a fixed speed and bounces the player away on contact, and kills the player
+/// when it touches this object's trigger.
+/// </summary>
+public class HosoinuScript : MonoBehaviour
+{
+    public Rigidbody2D targetRb;
+    public float speed;
+    public int dir;
+    public float grav;
+    public float jump;
+
+    //volume
+    public float volumeMin;
+    public float volumeMax;
+
+    public bool respawn;
+
+    public Animator anim;
+    public AudioSource aSource;
+    public Vector3 startPos;
+    public int startDir;
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+        
+    }
+
+    public void FixedUpdate()
+    {
+        if (targetRb != null)
+        {
+            // The horizontal sign comes from dir, and dir 0 counts as -1. The vertical component
+            // is the y of the body's rotated up vector.
+            targetRb.velocity = new Vector2(speed * (dir > 0 ? 1f : -1f), targetRb.GetRelativeVector(Vector2.up).y);
+        }
+    }
+
+    public void OnCollisionEnter2D(Collision2D collision)
+    {
+        CollisionStuff2D(collision);
+    }
+
+    public void OnCollisionStay2D(Collision2D collision)
+    {
+        CollisionStuff2D(collision);
+    }
+    /// <summary>
+    /// Any collider under a PlayerControllerScript in the hierarchy counts as the player.
+    /// </summary>
+    public void OnTriggerEnter2D(Collider2D collision)
+    {
+        PlayerControllerScript pc = collision.GetComponentInParent<PlayerControllerScript>();
+        if (pc != null)
+        {
+            pc.alive = false;
+        }
+    }
+    public void CollisionStuff2D(Collision2D collision)
+    {
+        Rigidbody2D newRb = collision.otherRigidbody;
+        // Only reacts to a body that carries a PlayerControllerScript and is not targetRb.
+        if (newRb.GetComponent<PlayerControllerScript>() && (targetRb == null || newRb != targetRb))
+        {
+            //play sound
+            PlaySound();
+            //turn around
+            speed *= -1f;
+            //apply force
+            Vector2 normalizedVector = collision.GetContact(0).normal.normalized;
+            // A hit counts as a landing on top when the body is not rising (vy ≤ 0.01) and the
+            // contact normal points nearly straight up (y ≥ 0.9).
+            if (newRb.velocity.y <= 0.01f && collision.GetContact(0).normal.normalized.y >= 0.9f)
+            {
+                // Vertical speed is cleared so the bounce does not depend on fall speed. With jump
+                // 20, the impulse y is 0.6 × 20 = 12.
+                normalizedVector.y = .6f;
+                newRb.velocity = new Vector2(newRb.velocity.x, 0f);
+                normalizedVector *= jump;
+            }
+            else
+            {
+                normalizedVector *= grav;
+            }
+            newRb.AddForce(normalizedVector, ForceMode2D.Impulse);
+            // dir 0 picks a random side. Any other value flips it.
+            dir = dir == 0 ? (Random.value >= .5f ? 1 : -1) : dir * -1;
+        }
+    }
+    
+    public void PlaySound()
+    {
+        // Pitch follows timeScale, floored at 0.01 so that timeScale 0 still gives a positive
+        // pitch.
+        aSource.pitch = Mathf.Max(0.01f, Time.timeScale);
+        aSource.volume = Random.Range(volumeMin, volumeMax);
+        aSource.Play();
+    }
+
+    public void ResetPosition()
+    {
+        anim.Rebind();
+
+        dir = startDir;
+        // Speed is rebuilt from its magnitude, so its sign matches startDir after any number of
+        // flips.
+        speed = Mathf.Abs(speed) * (dir > 0 ? 1f : -1f);
+        transform.position = startPos;
+    }
+
+    public void Awake()
+    {
+        // OnResetEvent is static, so the listener is removed in OnDestroy to stop calls into a
+        // destroyed object.
+        abjImporter.OnResetEvent.AddListener(ResetPosition);
+    }
+
+    public void OnDestroy()
+    {
+        abjImporter.OnResetEvent.RemoveListener(ResetPosition);
+    }
+
+    public void Update()
+    {
+        
+    }
+
+    public void OnEnable()
+    {
+
+    }
+
+    public void OnDisable()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Order matters: values are cast to int to index translated text.
+/// </summary>
+public enum Language {
+    English,
+    Japanese
+};

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Decides per object whether to show the normal scenery or the alternate version that appears
+/// while music triggers are active.
+/// </summary>
+public class MusicRender : MonoBehaviour
+{
+    public bool startVisible;
+    public bool canTrigger;
+
+    public Renderer rend;
+
+    // Use this for initialization
+    public void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    public void Update()
+    {
+        // When testing is on, shows only non-startVisible objects and only while not rendering.
+        // When testing is off, shows only startVisible objects while rendering. Objects with
+        // canTrigger off keep their current state.
+        if (canTrigger)
+            rend.enabled = (MusicRenderTrigger.mrt.testingOn && !MusicRenderTrigger.mrt.rendering && !startVisible) || (!MusicRenderTrigger.mrt.testingOn && MusicRenderTrigger.mrt.rendering && startVisible);
+    }
+
+    public void Awake()
+    {
+
+    }
+
+    public void OnDestroy()
+    {
+
+    }
+
+    public void OnEnable()
+    {
+
+    }
+
+    public void OnDisable()
+    {
+
+    }
+}

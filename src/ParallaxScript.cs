@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class ParallaxScript : MonoBehaviour {
+
+	public float parallaxFactor;
+
+	public Vector3 startPos;
+
+	// Use this for initialization
+    public void Start() {
+		// Caches the camera position at start, so the layer offset is measured relative to where
+		// it began.
+		startPos = Main.gameMaster.orthCam.transform.position;
+	}
+
+    public void Update() {
+		if (!Game.paused) {
+			// With a factor of 0.5, a camera moving 10 units shifts this layer 5 units. Frozen
+			// while paused.
+			transform.position = new Vector3(startPos.x + (Main.gameMaster.orthCam.transform.position.x * parallaxFactor), startPos.y + (Main.gameMaster.orthCam.transform.position.y * parallaxFactor), transform.position.z);
+		}
+	}
+
+    public void Awake() {
+
+	}
+
+    public void OnDestroy() {
+
+	}
+
+    public void OnEnable() {
+
+	}
+
+    public void OnDisable() {
+
+	}
+}

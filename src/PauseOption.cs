@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using TMPro;
+
+public class PauseOption : MonoBehaviour {
+
+    public bool showInWeb;
+
+	public string label;
+	public TranslationCollection labels;
+    public TextMeshProUGUI labelText;
+
+	public TextMeshProUGUI selectionText;
+	public int currentSelection;
+
+	public List<string> selectionStrings;
+
+	public UnityEvent methods;
+
+	// Use this for initialization
+    public void Start() {
+		// A non-empty label overrides translation; otherwise labels is cloned so that changes to
+		// this instance do not touch the shared asset.
+		if (label.Length > 0) {
+			labelText.text = label;
+		}
+		else {
+			labels = Instantiate(labels);
+			SetLabelText(false);
+		}
+
+		SetSelections(selectionStrings);
+	}
+
+    public void Update() {
+
+	}
+
+	/// <summary>
+	/// Wraps in both directions. With an empty list the index becomes 0 and the text is left
+	/// unchanged.
+	/// </summary>
+	public void CycleSelection(int i) {
+		currentSelection += i;
+		if (currentSelection < 0) {
+			currentSelection = selectionStrings.Count - 1;
+		}
+		else if (currentSelection >= selectionStrings.Count) {
+			currentSelection = 0;
+		}
+
+        if (selectionStrings.Count > 0) {
+            selectionText.text = selectionStrings[currentSelection];
+        }
+	}
+
+	public void SetSelections(List<string> selections) {
+		selectionStrings = selections;
+
+		// Keeps currentSelection as it is, so it must still be valid for the new list.
+		if (selectionStrings.Count != 0) {
+			selectionText.text = selectionStrings[currentSelection];
+		}
+	}
+
+	public void EnterSelection() {
+        // Clears the held-input latches so the same input is not read again right after the
+        // action.
+        PauseScreen.pauseScreen.vInputDown = false;
+        PauseScreen.pauseScreen.hInputDown = false;
+        methods.Invoke();
+    }
+
+    public void SetLabelText(bool selected) {
+        // Languages past the translations list index into translationsDefault at choice minus
+        // translations.Count; for example, with 3 translations, choice 4 reads
+        // translationsDefault[1].
+        labelText.text = PauseScreen.pauseScreen.textures.language.choice < labels.translations.Count ? labels.translations[PauseScreen.pauseScreen.textures.language.choice] : labels.translationsDefault[PauseScreen.pauseScreen.textures.language.choice - labels.translations.Count];
+        labelText.text = selected ? "> " + labelText.text : labelText.text;
+    }
+
+	public void Awake() {
+        // Subscribed in both Awake and OnEnable, like the platform handler; requires
+        // PauseScreen.pauseScreen to be set in an earlier Awake.
+        PauseScreen.pauseScreen.textures.changeLanguage += SetLabelText;
+    }
+
+	public void OnDestroy() {
+        PauseScreen.pauseScreen.textures.changeLanguage -= SetLabelText;
+    }
+
+	public void OnEnable() {
+        PauseScreen.pauseScreen.textures.changeLanguage += SetLabelText;
+	}
+
+	public void OnDisable() {
+        PauseScreen.pauseScreen.textures.changeLanguage -= SetLabelText;
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Saved progress keyed by level name string.
+/// </summary>
+[System.Serializable]
+public class SaveData {
+    public Dictionary<string, LevelSaveData> levelData;
+}

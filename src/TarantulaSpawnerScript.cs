@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class TarantulaSpawnerScript : MonoBehaviour
+{
+    public Transform endpoint;
+    public GameObject tarantulaPrefab;
+    public float difficulty;
+    public float difficultySpeed;
+    public float nextSpawnTimer;
+    public float spawnInterval;
+
+    // Start is called before the first frame update
+    public void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    public void Update()
+    {
+        difficulty = 0;
+        difficulty += GameManager.gameManager.items.difficulty;
+        // Each 30 seconds alive lowers difficulty by 1 before the clamp.
+        difficulty -= GameManager.gameManager.aliveTimer / 30;
+        difficulty = Mathf.Clamp(difficulty, GameManager.gameManager.items.minDifficulty, GameManager.gameManager.items.maxDifficulty);
+        // Example: difficulty 30 at rest gives 21 plus 70 divided by 3.5, which is 41. A rightward
+        // speed of 2 shortens it by 10.
+        spawnInterval = 21 + ((100 - difficulty) / 3.5f) - (GameManager.gameManager.gm.currentPlayer.GetComponent<Rigidbody2D>().velocity.x * 5);
+
+        // The timer is multiplied by difficulty/2 every frame, so above 2 it grows quickly and
+        // below 2 it decays. Random.Range with ints gives 0, 1 or 2.
+        nextSpawnTimer = nextSpawnTimer * difficulty / 2 + Time.deltaTime * Random.Range(0, 3);
+        if (nextSpawnTimer > spawnInterval)
+        {
+            nextSpawnTimer = 0;
+            SpawnNew();
+        }
+    }
+    public void SpawnNew()
+    {
+        GameObject g = Instantiate(tarantulaPrefab, transform.position + new Vector3(Random.Range(-2f, 2f), Random.Range(-0.5f, 0.5f), 0), Quaternion.identity);
+        g.transform.localScale *= Random.Range(0.75f, 1.25f);
+        // The sprite copies the random scale and the rotation of the root.
+        g.GetComponent<TarantulaScript>().tarantulaSprite.transform.localScale = g.transform.localScale;
+        g.GetComponent<TarantulaScript>().tarantulaSprite.transform.localRotation = g.transform.localRotation;
+    }
+}

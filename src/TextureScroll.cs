@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TextureScroll : MonoBehaviour
+{
+    /// <summary>
+    /// No shown code in this class uses these fields.
+    /// </summary>
+    public Renderer rend;
+    public Material mat;
+    public float xSpeed;
+    public float ySpeed;
+}
