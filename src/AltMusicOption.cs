@@ -21,21 +21,21 @@ public class AltMusicOption : MonoBehaviour
         if (po == null)
             po = Object.FindObjectOfType<PauseOption>();
         // Rechecked every frame, so the label refreshes as soon as the language changes.
-        if (currentLanguage != Language.activeLanguage)
+        if (currentLanguage != TextSystem.instance.currentLanguage)
         {
-            currentLanguage = Language.activeLanguage;
+            currentLanguage = TextSystem.instance.currentLanguage;
             SetStrings();
         }
     }
     //Set Proper Strings
     public void SetStrings()
     {
-        GetComponentInChildren<TextMeshProUGUI>().text = Language.GetString(gameObject.name);
+        GetComponentInChildren<TextMeshProUGUI>().text = TextSystem.instance.GetText(gameObject.name);
     }
     //Set the value
     public void SetAltMusic()
     {
-        SaveManager.save.SetInt(gameObject.name, (int)GetComponentInChildren<Slider>().value);
+        PlayerPrefs.SetInt(gameObject.name, (int)GetComponentInChildren<Slider>().value);
         // po is looked up in Update, so this needs at least one frame to have run after a
         // PauseOption exists.
         po.SetAltMusic();

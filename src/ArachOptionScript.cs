@@ -21,22 +21,22 @@ public class ArachOptionScript : MonoBehaviour
     {
         if (po == null)
             po = Object.FindObjectOfType<PauseOption>();
-        if (currentLanguage != Language.activeLanguage)
+        if (currentLanguage != TextSystem.instance.currentLanguage)
         {
-            currentLanguage = Language.activeLanguage;
+            currentLanguage = TextSystem.instance.currentLanguage;
             SetStrings();
         }
     }
     //Set Proper Strings
     public void SetStrings()
     {
-        GetComponentInChildren<TextMeshProUGUI>().text = Language.GetString(gameObject.name);
+        GetComponentInChildren<TextMeshProUGUI>().text = TextSystem.instance.GetText(gameObject.name);
     }
     //Set the value
     public void SetArach()
     {
         // The slider value is truncated to an int before saving.
-        SaveManager.save.SetInt(gameObject.name, (int)GetComponentInChildren<Slider>().value);
+        PlayerPrefs.SetInt(gameObject.name, (int)GetComponentInChildren<Slider>().value);
     }
     //Awake
     public void Awake()

@@ -12,6 +12,8 @@ public class ArrowScript : MonoBehaviour
     public Transform visibleTransform;
     public Rigidbody2D rb;
     public AudioSource aSource;
+    public int dir, sine;
+    public float offset;
     //Start
     public void Start()
     {

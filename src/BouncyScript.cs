@@ -107,13 +107,13 @@ public class BouncyScript : MonoBehaviour
         // Upward speed grows with how far the target has risen and how far this platform has moved
         // sideways from the start.
         rb.velocity = new Vector2(0f, bounceFactor * ((target.transform.position.y - startPos.y) + (transform.position.x - startPos.x)));
-        target.GetComponent<CharacterScript>().junetteJumps = 0;
+        target.GetComponent<PlayerScript>().junetteJumps = 0;
         // A target that has fallen for under 0.1 s gets its double jump back; a longer fall counts
         // it as used.
-        if (target.GetComponent<CharacterScript>().fallTime < 0.1f)
-            target.GetComponent<CharacterScript>().doubleJumping = false;
+        if (target.GetComponent<PlayerScript>().fallTime < 0.1f)
+            target.GetComponent<PlayerScript>().doubleJumping = false;
         else
-            target.GetComponent<CharacterScript>().doubleJumping = true;
+            target.GetComponent<PlayerScript>().doubleJumping = true;
         // Resets the spring to a soft pull that then tightens again.
         springiness = 0.1f;
         springinessAcc = 1.0f;

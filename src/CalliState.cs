@@ -3,5 +3,8 @@
 /// </summary>
 public enum CalliState {
     moving,
-    damaged
+    damaged,
+    Still,
+    Walking,
+    Toasting
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 public partial class CharacterPack : MonoBehaviour
 {
+    public static CharacterPack activePack;
+    public static int currentChar;
+    public string author;
     public RuntimeAnimatorController anim;
     public float soundPitchMod;
     public List<AudioClip> hicSounds;

@@ -56,8 +56,8 @@ public class CheckpointScript : MonoBehaviour
                     GravityOverride.active = gravOverride;
                 // Plays the tenth clip of the player's character sounds through the player's own
                 // AudioSource.
-                Object.FindObjectOfType<CharacterScript>().GetComponent<AudioSource>().clip = collision.GetComponent<CharacterScript>().characterSounds[9];
-                Object.FindObjectOfType<CharacterScript>().GetComponent<AudioSource>().Play();
+                Object.FindObjectOfType<PlayerScript>().GetComponent<AudioSource>().clip = collision.GetComponent<PlayerScript>().characterSounds[9];
+                Object.FindObjectOfType<PlayerScript>().GetComponent<AudioSource>().Play();
                 Utils.Vibrate(100);
                 // Destroyed after one second so the sound and effect can finish.
                 Destroy(gameObject, 1);
@@ -107,7 +107,7 @@ public class CheckpointScript : MonoBehaviour
         }
         // Stores the index in the FindObjectsOfType array, including inactive ones, so the order
         // returned must match when the index is read back.
-        ProgressScript.activeScript.lastCheckpoint = Object.FindObjectsOfType<CheckpointScript>(true).GetIndexFromValue(this);
+        ProgressScript.activeScript.lastCheckpoint = System.Array.IndexOf(Object.FindObjectsOfType<CheckpointScript>(true), this);
         // Darkens every checkpoint first so only this one stays lit.
         for (int i = 0; i < Object.FindObjectsOfType<CheckpointScript>(true).Length; i++)
             Object.FindObjectsOfType<CheckpointScript>(true)[i].SetActive(false);

@@ -8,6 +8,11 @@ public class CycleManager : MonoBehaviour
 {
     public CycleManager parentCycle;
     public int currentNode;
+    public static float frameSpeed = 1;
+    public float frameNumber, numFrames, frameNumberFixed, measureTimer;
+    public int currentBeat;
+    public bool lightUp;
+    public CycleSong currentSong;
     //Start
     public void Start()
     {
@@ -17,6 +22,15 @@ public class CycleManager : MonoBehaviour
     {
         if (parentCycle != null)
             parentCycle.currentNode = currentNode;
+
+        // The beat clock: each beatTimeMax of time counts currentBeat one up.
+        frameNumber = frameNumberFixed;
+        measureTimer += Time.deltaTime;
+        if (measureTimer >= currentSong.beatTimeMax)
+        {
+            measureTimer -= currentSong.beatTimeMax;
+            currentBeat++;
+        }
     }
     //Awake
     public void Awake()

@@ -33,7 +33,7 @@ public class DeathSenseiScript : MonoBehaviour
             case 0:
                 if(enScript.enState != EnemyState.Dead)
                 {
-                    GameObject godPlayer = GameObject.FindObjectOfType<CharacterScript>().gameObject;
+                    GameObject godPlayer = GameObject.FindObjectOfType<PlayerScript>().gameObject;
                     Vector3 targetPos = godPlayer.transform.position;
                     dirToPlayer = (targetPos - startPoint.position).normalized;
                     startTime -= Time.deltaTime;
@@ -107,7 +107,7 @@ public class DeathSenseiScript : MonoBehaviour
     {
         currentState = 0;
         startAcc = delay;
-        GameObject godPlayer = GameObject.FindObjectOfType<CharacterScript>().gameObject;
+        GameObject godPlayer = GameObject.FindObjectOfType<PlayerScript>().gameObject;
         Vector3 targetPos = godPlayer.transform.position;
         transform.position = _startPoint.position;
         startPoint = _startPoint;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -12,6 +13,8 @@ public class EnemyScript : MonoBehaviour
     public Transform bouncePoint;
     public bool hit;
     public bool deadly;
+    public EnemyState enState;
+    public GameObject eatable;
 
     public void Hit()
     {
@@ -26,6 +29,15 @@ public class EnemyScript : MonoBehaviour
     public void LateUpdate()
     {
         hit = false;
+    }
+
+    /// <summary>
+    /// After t seconds the enemy is Dead.
+    /// </summary>
+    public IEnumerator DefeatWait(float t)
+    {
+        yield return new WaitForSeconds(t);
+        enState = EnemyState.Dead;
     }
 
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -27,9 +28,28 @@ public class FakeButtonScript : Poundable
             activated = true;
             hideSphere.GetComponent<FollowTransformScript>().damp = false;
             hideSphere.GetComponent<FollowTransformScript>().trans = gameObject.transform;
-            // ResetPound is not shown here; "activated" blocks further pounds until it is cleared.
+            // "activated" blocks further pounds until ResetPound clears it a second later.
             StartCoroutine(ResetPound());
         }
+    }
+
+    /// <summary>
+    /// Back to the start position, still and not activated.
+    /// </summary>
+    public void Reset()
+    {
+        transform.position = startPos;
+        rb.velocity = Vector2.zero;
+        activated = false;
+    }
+
+    /// <summary>
+    /// Clears "activated" after a short wait so the button can be pounded again.
+    /// </summary>
+    public IEnumerator ResetPound()
+    {
+        yield return new WaitForSeconds(1f);
+        activated = false;
     }
 
     public virtual void Start()

@@ -20,7 +20,7 @@ public class FinalUpdateScript : MonoBehaviour
 
     public void PlayMusic()
     {
-        MusicManager.musicManager.PlayTrack(GameManager.song);
+        MusicLooper.looper.SetMusic(GameManager.song);
     }
 
     public virtual void Start()

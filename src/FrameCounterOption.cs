@@ -23,7 +23,7 @@ public class FrameCounterOption : MonoBehaviour
 
     public void SetStrings()
     {
-        currentLanguage = LanguageManager.instance.currentLanguage;
+        currentLanguage = TextSystem.instance.currentLanguage;
         // Languages other than English and French keep the previous phrases.
         if (currentLanguage == Language.English)
         {

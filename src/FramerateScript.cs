@@ -9,6 +9,7 @@ public class FramerateScript : MonoBehaviour
 {
     public TextMeshProUGUI text;
     public List<float> lastFramerates;
+    public static GameObject framerateScript;
 
     // Start is called before the first frame update
     public void Start()
@@ -36,8 +37,7 @@ public class FramerateScript : MonoBehaviour
 
     public void Awake()
     {
-        
-
+        framerateScript = gameObject;
     }
 
     public void OnDestroy()

@@ -23,7 +23,7 @@ public class FullScreenOption : MonoBehaviour
 
     public void SetStrings()
     {
-        currentLanguage = LanguageManager.instance.currentLanguage;
+        currentLanguage = TextSystem.instance.currentLanguage;
         if (currentLanguage == Language.English)
         {
             GetComponent<VerticalOptionButton>().subMenuPhrases = new string[] { "Show", "Hide" };

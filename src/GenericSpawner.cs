@@ -24,7 +24,7 @@ public class GenericSpawner : MonoBehaviour
     {
         // lastSpawn starts at 0, so the first timed spawn comes once Time.time passes the
         // interval.
-        if(Time.time > lastSpawn + interval && Player.player.transform.position.x < transform.position.x + 75)
+        if(Time.time > lastSpawn + interval && PlayerScript.player.transform.position.x < transform.position.x + 75)
         {
             GameObject go = Instantiate(objectPrefabs[currentPrefab]);
             // The next prefab is chosen after spawning, so the first timed spawn reuses the Start

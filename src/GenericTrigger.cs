@@ -9,7 +9,7 @@ public class GenericTrigger : MonoBehaviour
     public UnityEvent methods;
     public void OnTriggerStay2D(Collider2D collision)
     {
-        if(collision.GetComponent<Player>() != null)
+        if(collision.GetComponent<PlayerScript>() != null)
         {
             methods.Invoke();
         }

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GravityOverride : MonoBehaviour
 {
+    public static GravityOverride active;
     public Vector2 gravDir;
     public Transform gravCenter;
     public Transform gravDirTransform;

@@ -53,7 +53,7 @@ public class HUDScript : MonoBehaviour
         if (isLoading == true)
         {
             loadingIcon.transform.Rotate(0, 0, -Time.deltaTime * 180f);
-            loadingIconStartScale = Player.player.transform.localScale;
+            loadingIconStartScale = PlayerScript.player.transform.localScale;
         }
         if (isQuitting == true)
         {
@@ -121,10 +121,10 @@ public class HUDScript : MonoBehaviour
 
     public void StartLoad()
     {
-        // The shared levelTransitioning flag makes repeated load events start the load only once.
-        if (GameManager.levelTransitioning == false)
+        // The shared MainScript.loading flag makes repeated load events start the load only once.
+        if (MainScript.loading == false)
         {
-            GameManager.levelTransitioning = true;
+            MainScript.loading = true;
             isLoading = true;
             loadingIcon.SetActive(true);
         }
@@ -208,9 +208,9 @@ public class HUDScript : MonoBehaviour
     /// </summary>
     public void PauseButton()
     {
-        if (GameManager.levelTransitioning == false)
+        if (MainScript.loading == false)
         {
-            if (CanvasController.Paused == false)
+            if (MainScript.paused == false)
             {
                 Observer.SetPause();
             }

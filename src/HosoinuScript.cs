@@ -49,11 +49,11 @@ public class HosoinuScript : MonoBehaviour
         CollisionStuff2D(collision);
     }
     /// <summary>
-    /// Any collider under a PlayerControllerScript in the hierarchy counts as the player.
+    /// Any collider under a PlayerScript in the hierarchy counts as the player.
     /// </summary>
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        PlayerControllerScript pc = collision.GetComponentInParent<PlayerControllerScript>();
+        PlayerScript pc = collision.GetComponentInParent<PlayerScript>();
         if (pc != null)
         {
             pc.alive = false;
@@ -62,8 +62,8 @@ public class HosoinuScript : MonoBehaviour
     public void CollisionStuff2D(Collision2D collision)
     {
         Rigidbody2D newRb = collision.otherRigidbody;
-        // Only reacts to a body that carries a PlayerControllerScript and is not targetRb.
-        if (newRb.GetComponent<PlayerControllerScript>() && (targetRb == null || newRb != targetRb))
+        // Only reacts to a body that carries a PlayerScript and is not targetRb.
+        if (newRb.GetComponent<PlayerScript>() && (targetRb == null || newRb != targetRb))
         {
             //play sound
             PlaySound();
@@ -113,14 +113,14 @@ public class HosoinuScript : MonoBehaviour
 
     public void Awake()
     {
-        // OnResetEvent is static, so the listener is removed in OnDestroy to stop calls into a
+        // ResetCheckpoint is static, so the listener is removed in OnDestroy to stop calls into a
         // destroyed object.
-        abjImporter.OnResetEvent.AddListener(ResetPosition);
+        Observer.ResetCheckpoint += ResetPosition;
     }
 
     public void OnDestroy()
     {
-        abjImporter.OnResetEvent.RemoveListener(ResetPosition);
+        Observer.ResetCheckpoint -= ResetPosition;
     }
 
     public void Update()

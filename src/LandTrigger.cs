@@ -7,11 +7,11 @@ public class LandTrigger : MonoBehaviour
 
     /// <summary>
     /// GetComponentInParent also checks this object. The event fires only when a
-    /// PlayerControllerScript is found there or above.
+    /// PlayerScript is found there or above.
     /// </summary>
     public void Land()
     {
-        PlayerControllerScript pc = GetComponentInParent<PlayerControllerScript>();
+        PlayerScript pc = GetComponentInParent<PlayerScript>();
         if (pc != null)
         {
             methods.Invoke();

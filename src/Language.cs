@@ -3,5 +3,7 @@
 /// </summary>
 public enum Language {
     English,
-    Japanese
+    Japanese,
+    French,
+    UwU
 };

@@ -19,7 +19,7 @@ public class LanguageOption : MonoBehaviour
 
         // Enum values get consecutive indexes in declaration order. The two dictionaries map index
         // to language and back.
-        foreach (Language lang in System.Enum.GetValues(Language.english.GetType()))
+        foreach (Language lang in System.Enum.GetValues(Language.English.GetType()))
         {
             langStrings.Add(lang.ToString());
             languageIndexes[lang] = x;

@@ -109,7 +109,7 @@ public class LevelButtonScript : Poundable
     {
         Rigidbody2D crb = collision.rigidbody;
         // collision.rigidbody is null for colliders without a body.
-        PlayerControllerScript pc = crb != null ? crb.GetComponent<PlayerControllerScript>() : null;
+        PlayerScript pc = crb != null ? crb.GetComponent<PlayerScript>() : null;
         if (pc != null)
         {
             bool spikeball = pc.IsSpikeball();

@@ -59,6 +59,7 @@ public class LevelLoader : MonoBehaviour
         if (StartLoad) return;
         level = l;
         startLoad = true;
+        Observer.OnLoadNewScene();
         // These coroutines are started by name, so stopping them by name matches.
         StopCoroutine("LoadYourAsyncScene");
         StartCoroutine("LoadYourAsyncScene");
@@ -69,6 +70,7 @@ public class LevelLoader : MonoBehaviour
         if (StartLoad) return;
         levelName = s;
         startLoadString = true;
+        Observer.OnLoadNewScene();
         StopCoroutine("LoadYourAsyncSceneString");
         StartCoroutine("LoadYourAsyncSceneString");
     }
@@ -102,12 +104,12 @@ public class LevelLoader : MonoBehaviour
 
     public void Awake()
     {
-        
+        Observer.SetRestart += RestartLevel;
     }
 
     public void OnDestroy()
     {
-        
+        Observer.SetRestart -= RestartLevel;
     }
 
     public void OnEnable()

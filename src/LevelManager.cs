@@ -15,6 +15,7 @@ public class LevelManager : MonoBehaviour
     public float collectedMoustachePercent;
     public int deaths;
     public Dictionary<string, Transform> spawnPoints;
+    public GameObject tako;
 
     // Start is called before the first frame update
     public void Start()
@@ -49,14 +50,33 @@ public class LevelManager : MonoBehaviour
         deaths += 1;
     }
 
+    /// <summary>
+    /// The first index of bubbaTokens still locked, or bubbaTokens.Length when all are unlocked.
+    /// </summary>
+    public int GetUnlockedTokenNum()
+    {
+        for (int i = 0; i < bubbaTokens.Length; i++)
+        {
+            if (!bubbaTokens[i])
+                return i;
+        }
+        return bubbaTokens.Length;
+    }
+
+    public void UnlockToken(int i)
+    {
+        bubbaTokens[i] = true;
+    }
+
     public void Awake()
     {
-        
+        levelManager = this;
     }
 
     public void OnDestroy()
     {
-        
+        if (levelManager == this)
+            levelManager = null;
     }
 
     public void OnEnable()

@@ -42,12 +42,12 @@ public class ListenerDevilScript : MonoBehaviour
     public void Awake()
     {
         // Subscribes to the static reset event, and OnDestroy unsubscribes.
-        abjImporter.OnResetEvent.AddListener(ResetEnemy);
+        Observer.ResetCheckpoint += ResetEnemy;
     }
 
     public void OnDestroy()
     {
-        abjImporter.OnResetEvent.RemoveListener(ResetEnemy);
+        Observer.ResetCheckpoint -= ResetEnemy;
     }
 
     public void OnEnable()

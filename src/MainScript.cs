@@ -111,6 +111,7 @@ public class MainScript : MonoBehaviour
         reset = false;
         doReset = false;
         paused = false;
+        loading = false;
 
         // The list is replaced here, so the spawn-point filter below always runs over an empty
         // list.
@@ -176,7 +177,7 @@ public class MainScript : MonoBehaviour
         }
 
         // Health always returns to 3 on restart.
-        CharacterController.SetHealth(3);
+        GameManager.gameManager.playerHealth = 3;
 
         if (MainScript.language == Language.UwU)
         {
@@ -184,6 +185,8 @@ public class MainScript : MonoBehaviour
             if (vs != null)
                 vs.OwOify(vs.victoryTitle.GetComponent<TextMeshProUGUI>());
         }
+
+        Observer.ResetCheckpoint();
     }
 
 

@@ -37,8 +37,7 @@ public class MoustacheTriggerScript : MonoBehaviour
         // Overrides the maxTime that StartTimer just set, leaving the countdown at 1.
         currentTime = 1;
 
-        // Invoke runs only methods without parameters, so this name lookup does not reach
-        // PlayTickSound(float).
+        // The tick is played 0.2 s later.
         Invoke(nameof(PlayTickSound), 0.2f);
     }
 
@@ -53,7 +52,7 @@ public class MoustacheTriggerScript : MonoBehaviour
             aSource.Play();
     }
 
-    public void PlayTickSound(float f)
+    public void PlayTickSound()
     {
         aSource.Stop();
         // Every object tagged Canvas must carry a TimerScript, or this throws.

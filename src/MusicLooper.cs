@@ -110,7 +110,7 @@ public class MusicLooper : MonoBehaviour
         }
 
         if (currentTrack >= 0 && currentTrack < musicTracks.Count && musicTracks[currentTrack] != null)
-            aSource.clip = musicTracks[currentTrack].track;
+            aSource.clip = musicTracks[currentTrack].clip;
 
         aSource.volume = v;
     }

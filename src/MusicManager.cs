@@ -2,10 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Currently holds no behaviour.
+/// Currently holds no behaviour beyond the static instance, which points at the live one.
 /// </summary>
 public class MusicManager : MonoBehaviour
 {
+    public static MusicManager instance;
+
     public void Start()//initialization
     {
         
@@ -19,12 +21,13 @@ public class MusicManager : MonoBehaviour
 
     public void Awake()//used for gameobject awake
     {
-        
+        instance = this;
     }
 
     public void OnDestroy()//(application quit) called when gameobject removed
     {
-        
+        if (instance == this)
+            instance = null;
     }
 
     public void OnEnable()//called when gameobject turned on

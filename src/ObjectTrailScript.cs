@@ -35,7 +35,7 @@ public class ObjectTrailScript : MonoBehaviour
     {
         // Pauses the trail in a level whose player is missing, but still runs when there is no
         // MainScript.
-        if (MainScript.main != null && GPlayer.GP == null)
+        if (MainScript.main != null && PlayerScript.player == null)
             return;
 
         // The timer runs 50 units a second at normal beat speed, and dividing by timeScale keeps

@@ -49,8 +49,8 @@ public class OkayuPlatformScript : MonoBehaviour {
 		// Guarded so a second trigger during a run neither restarts the coroutine nor clears the
 		// audio clip again.
 		if (!active) {
-			AudioScript.aSource.clip = null;
-			AudioScript.aSource.volume = 1;
+			MusicLooper.looper.aSource.clip = null;
+			MusicLooper.looper.aSource.volume = 1;
 			platform.SetActive(false);
 		
 			active = true;
@@ -107,7 +107,7 @@ public class OkayuPlatformScript : MonoBehaviour {
 
 		if (active) {
 			// Music volume follows the dissolve cutoff, so the audio fades along with the shader.
-			AudioScript.aSource.volume = quadMat.GetFloat("_CutOff");
+			MusicLooper.looper.aSource.volume = quadMat.GetFloat("_CutOff");
 		}
 	}
 
@@ -115,21 +115,21 @@ public class OkayuPlatformScript : MonoBehaviour {
 		// Handlers are added in both Awake and OnEnable, so one enabled object can end up
 		// subscribed twice.
 		platform.GetComponent<PlatformScript>().getOkayuPlatform += Activate;
-		PlayerInput.reset += ResetPlatform;
+		Observer.ResetCheckpoint += ResetPlatform;
 	}
 
 	public void OnDestroy() {
 		platform.GetComponent<PlatformScript>().getOkayuPlatform -= Activate;
-		PlayerInput.reset -= ResetPlatform;
+		Observer.ResetCheckpoint -= ResetPlatform;
 	}
 
 	public void OnEnable() {
 		platform.GetComponent<PlatformScript>().getOkayuPlatform += Activate;
-		PlayerInput.reset += ResetPlatform;
+		Observer.ResetCheckpoint += ResetPlatform;
 	}
 
 	public void OnDisable() {
 		platform.GetComponent<PlatformScript>().getOkayuPlatform -= Activate;
-		PlayerInput.reset -= ResetPlatform;
+		Observer.ResetCheckpoint -= ResetPlatform;
 	}
 }

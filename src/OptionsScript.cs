@@ -48,8 +48,8 @@ public class OptionsScript : MonoBehaviour {
 	}
 
 	public void ToggleFramerateCounter() {
-		FramerateController.effectingObject.SetActive(!FramerateController.effectingObject.activeSelf);
-		PlayerPrefsX.SetBool("FramerateCounter", FramerateController.effectingObject.activeSelf);
+		FramerateScript.framerateScript.SetActive(!FramerateScript.framerateScript.activeSelf);
+		PlayerPrefsX.SetBool("FramerateCounter", FramerateScript.framerateScript.activeSelf);
 	}
 
 	/// <summary>
@@ -134,7 +134,7 @@ public class OptionsScript : MonoBehaviour {
 		PlayerPrefs.DeleteAll();
 		Application.targetFrameRate = -1;
 		QualitySettings.SetQualityLevel(1, true);
-		GameObject.FindGameObjectWithTag("Loader").GetComponent<LoadingScript>().FinishSceneLoad();
+		GameObject.FindGameObjectWithTag("Loader").GetComponent<LevelLoader>().RestartLevel();
 	}
 
 	IEnumerator ResetDelete() {

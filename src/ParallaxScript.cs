@@ -10,14 +10,14 @@ public class ParallaxScript : MonoBehaviour {
     public void Start() {
 		// Caches the camera position at start, so the layer offset is measured relative to where
 		// it began.
-		startPos = Main.gameMaster.orthCam.transform.position;
+		startPos = Camera.main.transform.position;
 	}
 
     public void Update() {
-		if (!Game.paused) {
+		if (!MainScript.paused) {
 			// With a factor of 0.5, a camera moving 10 units shifts this layer 5 units. Frozen
 			// while paused.
-			transform.position = new Vector3(startPos.x + (Main.gameMaster.orthCam.transform.position.x * parallaxFactor), startPos.y + (Main.gameMaster.orthCam.transform.position.y * parallaxFactor), transform.position.z);
+			transform.position = new Vector3(startPos.x + (Camera.main.transform.position.x * parallaxFactor), startPos.y + (Camera.main.transform.position.y * parallaxFactor), transform.position.z);
 		}
 	}
 

@@ -17,8 +17,8 @@ public class ParticleDistanceLimiter : MonoBehaviour {
     public void Update() {
 		var emission = part.emission;
 		// With no target the emission is left as it was last set.
-		if (CameraSettings.effectingThing != null) {
-			if (Vector3.Distance(CameraSettings.effectingThing.transform.position, transform.position) > distance) {
+		if (PlayerScript.player != null) {
+			if (Vector3.Distance(PlayerScript.player.transform.position, transform.position) > distance) {
 				emission.rateOverTime = 0;
 			}
 			else {

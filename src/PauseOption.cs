@@ -19,6 +19,15 @@ public class PauseOption : MonoBehaviour {
 
 	public UnityEvent methods;
 
+	public int[] subMenuInts;
+	public List<TextMeshProUGUI> texts;
+	public int currentOption;
+	public bool showingTips, showingLevelSelect, defaultOpt;
+	public string defaultOptString;
+	public TextMeshProUGUI defaultOptText;
+	public Transform optionContent;
+	public int index;
+
 	// Use this for initialization
     public void Start() {
 		// A non-empty label overrides translation; otherwise labels is cloned so that changes to
@@ -77,25 +86,49 @@ public class PauseOption : MonoBehaviour {
         // Languages past the translations list index into translationsDefault at choice minus
         // translations.Count; for example, with 3 translations, choice 4 reads
         // translationsDefault[1].
-        labelText.text = PauseScreen.pauseScreen.textures.language.choice < labels.translations.Count ? labels.translations[PauseScreen.pauseScreen.textures.language.choice] : labels.translationsDefault[PauseScreen.pauseScreen.textures.language.choice - labels.translations.Count];
+        labelText.text = (int)TextSystem.instance.currentLanguage < labels.translations.Count ? labels.translations[(int)TextSystem.instance.currentLanguage].text : labels.translationsDefault[(int)TextSystem.instance.currentLanguage - labels.translations.Count];
         labelText.text = selected ? "> " + labelText.text : labelText.text;
+    }
+
+    /// <summary>
+    /// Adds a new label under optionContent, keeps it in texts and adds action to methods.
+    /// </summary>
+    public void AddOption(string label, UnityAction action) {
+        GameObject option = new GameObject(label);
+        option.transform.SetParent(optionContent, false);
+        TextMeshProUGUI optionText = option.AddComponent<TextMeshProUGUI>();
+        optionText.text = label;
+        texts.Add(optionText);
+        methods.AddListener(action);
+    }
+
+    public void DefaultButton() {
+        // Marked with "> " while defaultOpt is set, as SetLabelText marks a selection.
+        defaultOptText.text = defaultOpt ? "> " + defaultOptString : defaultOptString;
+    }
+
+    public void SetAltMusic() {
+        // AltMusicOption saved the choice under its object's name.
+        bool on = PlayerPrefs.GetInt(FindObjectOfType<AltMusicOption>().gameObject.name) != 0;
+        MainScript.disableAltMusic = !on;
+        MusicRenderTrigger.mrt.testingOn = on;
     }
 
 	public void Awake() {
         // Subscribed in both Awake and OnEnable, like the platform handler; requires
-        // PauseScreen.pauseScreen to be set in an earlier Awake.
-        PauseScreen.pauseScreen.textures.changeLanguage += SetLabelText;
+        // TextSystem.instance to be set in an earlier Awake.
+        TextSystem.instance.changeLanguage += SetLabelText;
     }
 
 	public void OnDestroy() {
-        PauseScreen.pauseScreen.textures.changeLanguage -= SetLabelText;
+        TextSystem.instance.changeLanguage -= SetLabelText;
     }
 
 	public void OnEnable() {
-        PauseScreen.pauseScreen.textures.changeLanguage += SetLabelText;
+        TextSystem.instance.changeLanguage += SetLabelText;
 	}
 
 	public void OnDisable() {
-        PauseScreen.pauseScreen.textures.changeLanguage -= SetLabelText;
+        TextSystem.instance.changeLanguage -= SetLabelText;
     }
 }

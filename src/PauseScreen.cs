@@ -58,7 +58,7 @@ public class PauseScreen : MonoBehaviour {
 
     public void Inputs() {
         // Menu input is handled only while a player exists.
-        if (Player.player != null) {
+        if (PlayerScript.player != null) {
             if (!vInputDown) {
                 // A 0.3 dead zone plus the vInputDown latch means each push of the stick moves the
                 // selection exactly one step.
@@ -84,7 +84,7 @@ public class PauseScreen : MonoBehaviour {
                         rightInput = Input.GetAxisRaw("Horizontal") > 0;
                         // A horizontal push is still latched when not paused, but changes an
                         // option's selection only while paused.
-                        if (Game.paused) {
+                        if (MainScript.paused) {
                             pauseOptions[currentPauseOption].CycleSelection(rightInput ? 1 : -1);
                         }
                         hInputDown = true;
@@ -95,17 +95,24 @@ public class PauseScreen : MonoBehaviour {
                 }
 
                 // Player controls are disabled exactly while paused.
-                Player.player.controlsEnabled = !Game.paused;
+                PlayerScript.player.controlsEnabled = !MainScript.paused;
         }
+    }
+
+    public void Pause() {
+        MainScript.paused = true;
+        pauseMenu.SetActive(true);
+        aSource.PlayOneShot(pauseOn);
     }
 
     public void Awake() {
         // The last PauseScreen to wake becomes the shared instance.
         pauseScreen = this;
+        Observer.SetPause += Pause;
     }
 
 	public void OnDestroy() {
-
+        Observer.SetPause -= Pause;
 	}
 
 	public void OnEnable() {

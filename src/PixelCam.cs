@@ -17,13 +17,13 @@ public class PixelCam : MonoBehaviour {
 	}
 
 	public void OnRenderImage(RenderTexture source, RenderTexture destination) {
-		// With no CamHolder, both row values are the same.
-		if (CamHolder.ch == null) {
+		// With no CamScript, both row values are the same.
+		if (CamScript.camScript == null) {
 			effectMaterial.SetFloat("_Rows", rows);
 			effectMaterial.SetFloat("_RowsOff", rows);
 		}
-		else if (CameraSettings.effectingThing != null && CamHolder.ch.transform.rotation.eulerAngles.z == 0) {
-			SpriteRenderer effectSpriteRenderer = CameraSettings.effectingThing.GetComponent<SpriteRenderer>();
+		else if (PlayerScript.player != null && CamScript.camScript.transform.rotation.eulerAngles.z == 0) {
+			SpriteRenderer effectSpriteRenderer = PlayerScript.player.GetComponent<SpriteRenderer>();
 			effectMaterial.SetTextureOffset("_PlayerDepthTex", new Vector2(effectSpriteRenderer.transform.position.x, effectSpriteRenderer.transform.position.y));
 			effectMaterial.SetTextureOffset("_PlayerTex", new Vector2(effectSpriteRenderer.sprite.textureRect.x, effectSpriteRenderer.sprite.textureRect.y));
 			effectMaterial.SetTextureScale("_PlayerTex", new Vector2(effectSpriteRenderer.sprite.textureRect.width, effectSpriteRenderer.sprite.textureRect.height));

@@ -122,4 +122,32 @@ public class PlayerScript : MonoBehaviour
     public TouchButton leftButton;
     public TouchButton rightButton;
     public bool gamepadEnabled;
+
+    public bool controlsEnabled = true;
+    public bool alive = true;
+    public bool isClone;
+    public int junetteJumps;
+    public float fallTime;
+    public bool doubleJumping;
+    public List<AudioClip> characterSounds;
+
+    /// <summary>
+    /// True while ground pounding.
+    /// </summary>
+    public bool IsSpikeball()
+    {
+        return currentState == PlayerState.GroundPounding;
+    }
+
+    //Awake
+    public void Awake()
+    {
+        player = this;
+    }
+    //OnDestroy
+    public void OnDestroy()
+    {
+        if (player == this)
+            player = null;
+    }
 }

@@ -6,4 +6,7 @@ using System.Collections.Generic;
 [System.Serializable]
 public class SaveData {
     public Dictionary<string, LevelSaveData> levelData;
+    public float gpTutorialProgress;
+    public bool moustachesTutorialCompleted;
+    public int LanguageOption;
 }

@@ -79,15 +79,15 @@ public class TakoScript : MonoBehaviour
     public void PlaySound()
     {
         // The isPlaying check keeps a repeating Stay from restarting the sound.
-        if (!aSource.isPlaying && GameManager.gameManager.playerHealth > 0 && !GameManager.gameManager.victory) aSource.Play();
+        if (!aSource.isPlaying && GameManager.gameManager.playerHealth > 0 && !MainScript.victory) aSource.Play();
     }
     public void PlaySoundBounce()
     {
-        if (GameManager.gameManager.playerHealth > 0 && !GameManager.gameManager.victory)
+        if (GameManager.gameManager.playerHealth > 0 && !MainScript.victory)
         {
             // Each bounce spawns a separate object to play the sound and animation, so overlapping
             // bounces do not cut each other off.
-            GameObject tako = Instantiate(GameManager.gameManager.levelManager.tako, transform.position, Quaternion.identity);
+            GameObject tako = Instantiate(LevelManager.levelManager.tako, transform.position, Quaternion.identity);
             // Pitch and volume are each varied by plus or minus 10 percent.
             tako.GetComponent<AudioSource>().pitch *= Random.Range(0.9f, 1.1f);
             tako.GetComponent<AudioSource>().volume *= Random.Range(0.9f, 1.1f);

@@ -25,7 +25,7 @@ public class TarantulaSpawnerScript : MonoBehaviour
         difficulty = Mathf.Clamp(difficulty, GameManager.gameManager.items.minDifficulty, GameManager.gameManager.items.maxDifficulty);
         // Example: difficulty 30 at rest gives 21 plus 70 divided by 3.5, which is 41. A rightward
         // speed of 2 shortens it by 10.
-        spawnInterval = 21 + ((100 - difficulty) / 3.5f) - (GameManager.gameManager.gm.currentPlayer.GetComponent<Rigidbody2D>().velocity.x * 5);
+        spawnInterval = 21 + ((100 - difficulty) / 3.5f) - (PlayerScript.player.GetComponent<Rigidbody2D>().velocity.x * 5);
 
         // The timer is multiplied by difficulty/2 every frame, so above 2 it grows quickly and
         // below 2 it decays. Random.Range with ints gives 0, 1 or 2.

@@ -32,9 +32,10 @@ public class TextArea : MonoBehaviour
     }
 }
 [System.Serializable]
-public class TranslationCollection
+public class TranslationCollection : ScriptableObject
 {
     public List<Translation> translations;
+    public List<string> translationsDefault;
     public string GetText(Language l)
     {
         return translations[(int)l].text;

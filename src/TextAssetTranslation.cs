@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,4 +8,5 @@ using UnityEngine;
 public struct TextAssetTranslation {
     public Language language;
     public TextAsset text;
+    public List<TranslationCollection> translations;
 }

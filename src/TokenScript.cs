@@ -70,8 +70,8 @@ public class TokenScript : MonoBehaviour {
         // when there is no GlobalScript.
         bool passCheck = true;
         if(gs != null) {
-            for(int i = 0; i < gs.curLevel.tokens.Length; i++) {
-                if(!gs.curLevel.tokens[i]) {
+            for(int i = 0; i < gs.curLevel.bubbaTokens.Length; i++) {
+                if(!gs.curLevel.bubbaTokens[i]) {
                     passCheck = false;
                 }
             }
@@ -87,7 +87,7 @@ public class TokenScript : MonoBehaviour {
         else if(collision.gameObject.CompareTag("TelepadFin")) {
             if(gs != null) {
                 // On the final pad, token 5 and already unlocked tokens are ignored.
-                if(!gs.curLevel.tokens[tokenNum] && tokenNum != 5 && passCheck) {
+                if(!gs.curLevel.bubbaTokens[tokenNum] && tokenNum != 5 && passCheck) {
                     SpawnVFX();
                     dead = true;
                     gs.curLevel.UnlockToken(tokenNum);

@@ -31,7 +31,7 @@ public class TrackingScript : MonoBehaviour {
         if(destroyIfTargetNull) {
             // Squared distance below .08 means within about 0.28 units of the target.
             if(targetRelPos.sqrMagnitude < .08f) {
-                if(GetComponent<Enemy>()) {
+                if(GetComponent<EnemyScript>()) {
                     Destroy(transform.root.gameObject);
                 }
             }

@@ -11,13 +11,13 @@ public class VsyncOption : MonoBehaviour {
     public void Update() {
         GlobalScript gs = GlobalScript.GetInstance();
         // Refreshes the default label only when the language has changed since the last frame.
-        if(gs.lastLanguage != gs.data.language) {
+        if(gs.lastLanguage != TextSystem.instance.currentLanguage) {
             po.defaultOptString = "Default vSync: " + gs.translatedText[(int)Language.Japanese];
             po.defaultOptText.text = po.defaultOptString;
             // Stored so the refresh runs once per change.
-            gs.lastLanguage = gs.data.language;
+            gs.lastLanguage = TextSystem.instance.currentLanguage;
 
-            currentLanguage = gs.data.language;
+            currentLanguage = TextSystem.instance.currentLanguage;
         }
 
         if(po.showingLevelSelect == false && po.showingTips == false) {
@@ -89,7 +89,7 @@ public class VsyncOption : MonoBehaviour {
                 break;
             // Index 11 leaves the pause menu for the title scene.
             case 11:
-                StateManager.LoadLevel("TitleMenu");
+                LevelLoader.loader.LoadLevel("TitleMenu");
                 break;
             default:
                 Debug.Log("Something has gone wrong!");

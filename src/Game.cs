@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Applies the saved volumes to sound effect sources.
+/// </summary>
+public static class Game
+{
+    public static void AdjustVolume(AudioSource a)
+    {
+        a.volume = MasterVolumeSlider.vol * EffectsVolumeSlider.vol;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The player's mood, from neutral to worst.
+/// </summary>
+public enum JoyState {
+    Normal,
+    Bad,
+    Worst
+};
