@@ -45,9 +45,9 @@ public class MoustacheScript : MonoBehaviour
             }
 
             //gradually decrease color saturation
-            if (GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_Saturation") > 0.0f)
+            if (GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_MiveRelSaturation") > 0.0f)
             {
-                GetComponent<MeshRenderer>().sharedMaterial.SetFloat("_MiveRelSaturation", GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_Saturation") - 0.1f * 60 * Time.deltaTime);
+                GetComponent<MeshRenderer>().sharedMaterial.SetFloat("_MiveRelSaturation", GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_MiveRelSaturation") - 0.1f * 60 * Time.deltaTime);
             }
         }
     }
@@ -78,6 +78,7 @@ public class MoustacheScript : MonoBehaviour
             GetComponent<AudioSource>().Play();
 
             MainScript.main.moustachePositions.Add(transform.position);
+            dead = true;
         }
     }
 
