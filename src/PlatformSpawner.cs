@@ -42,12 +42,11 @@ public class PlatformSpawner : MonoBehaviour {
             if (dir == -1) {
                 if (i == 0) {
                     // The head eases toward the spawner and each later platform trails the one
-                    // before it by 2.5 units; smoothing 10 is above 1, so 1 - 10^dt is negative
-                    // and the lerp clamps it to 0.
-                    platform.transform.position = Tools.Damp(platform.transform.position, transform.position, 10, Time.deltaTime);
+                    // before it by 2.5 units.
+                    platform.transform.position = Tools.Damp(platform.transform.position, transform.position, 0.1f, Time.deltaTime);
                 }
                 else {
-                    platform.transform.position = Tools.Damp(platform.transform.position, platforms[i - 1].transform.position + Vector3.right * 2.5f, 10, Time.deltaTime);
+                    platform.transform.position = Tools.Damp(platform.transform.position, platforms[i - 1].transform.position + Vector3.right * 2.5f, 0.1f, Time.deltaTime);
                 }
             }
             else if (dir == 1) {

@@ -39,13 +39,13 @@ public class TouchButton : MonoBehaviour {
             }
         }
 
-        // touchedDown is never cleared here, so once pressed the hold events run every later
-        // frame.
+        // Held events run every frame from the press until a release on the button clears both
+        // flags.
         if(touchedDown) {
             touched = true;
             touchMethods.Invoke();
             if(touchedUp) {
-                touchUpMethods.Invoke();
+                touchedDown = touchedUp = false;
             }
         }
         else {
