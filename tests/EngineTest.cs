@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +22,11 @@ public abstract class EngineTest
             if (t.IsGenericTypeDefinition) continue;
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
+            if (t.TypeInitializer == null) continue;
+            var init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+            init.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+            init.GetILGenerator().Emit(OpCodes.Ret);
+            init.Invoke(null, null);
         }
     }
 

@@ -9,5 +9,7 @@ public class SmokeTest : EngineTest
         var p = Player();
         Step();
         Assert.Equal(p, PlayerScript.player);
+        Assert.Equal(1f, CycleManager.frameSpeed);
+        Observer.PlayerDeath();
     }
 }
