@@ -48,13 +48,13 @@ public class MusicLooper : MonoBehaviour
 
         aSource.loop = looping;
 
-        // Only restarts playback after SetVictory has enabled canPlayNext. SetMusic clears that
-        // flag, so a track that is set does not start until then.
+        // Starts a set track, and restarts a finished one, only while canPlayNext is on (SetMusic
+        // and SetVictory turn it on).
         if (!aSource.isPlaying && canPlayNext)
         {
-            // Victory music plays once, without looping. Switching to track 1 stops it from
+            // Victory music plays once, without looping; clearing victory stops it from
             // retriggering.
-            if (victory && currentTrack != 1)
+            if (victory)
             {
                 victory = false;
                 currentTrack = 1;
@@ -85,7 +85,7 @@ public class MusicLooper : MonoBehaviour
     public void SetMusic(int i, float v)
     {
         victory = false;
-        canPlayNext = false;
+        canPlayNext = true;
 
         currentTrack = i;
 
@@ -117,10 +117,10 @@ public class MusicLooper : MonoBehaviour
 
     public void SetVictory()
     {
+        SetMusic(1);
+
         victory = true;
         canPlayNext = true;
-
-        SetMusic(1);
     }
 
     public bool MusicPlaying()

@@ -20,11 +20,10 @@ public class MusicRender : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        // When testing is on, shows only non-startVisible objects and only while not rendering.
-        // When testing is off, shows only startVisible objects while rendering. Objects with
-        // canTrigger off keep their current state.
+        // Shows startVisible (normal) objects while not rendering and the others (the alternate
+        // scenery) while rendering. Objects with canTrigger off keep their current state.
         if (canTrigger)
-            rend.enabled = (MusicRenderTrigger.mrt.testingOn && !MusicRenderTrigger.mrt.rendering && !startVisible) || (!MusicRenderTrigger.mrt.testingOn && MusicRenderTrigger.mrt.rendering && startVisible);
+            rend.enabled = (!MusicRenderTrigger.mrt.rendering && startVisible) || (MusicRenderTrigger.mrt.rendering && !startVisible);
     }
 
     public void Awake()
