@@ -41,8 +41,9 @@ namespace UnityEngine
         /// <summary>Destroys every object and puts the engine's state back to a fresh start.</summary>
         public static void Reset()
         {
+            // The old run's teardown messages may fail (the engine logs them and goes on).
             foreach (GameObject go in gameObjects.ToList())
-                if (go.transform.parent == null) DestroyNow(go);
+                if (go.transform.parent == null) try { DestroyNow(go); } catch (Exception) { }
             allObjects.Clear(); gameObjects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             scenes.Clear(); pendingScene = null; pendingLoad = null; activeScene = new Scene("", -1);
             keysDown.Clear(); nextKeysDown.Clear(); buttonsDown.Clear(); nextButtonsDown.Clear(); axes.Clear();
