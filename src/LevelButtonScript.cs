@@ -40,6 +40,7 @@ public class LevelButtonScript : Poundable
         skullRend.sprite = skullOutline;
         //buttonstuff
         startPos = transform.position;
+        buttonPlane = new Plane(transform.up, transform.position);
         levelAnim = GetComponent<Animator>();
     }
 
@@ -115,10 +116,10 @@ public class LevelButtonScript : Poundable
             bool spikeball = pc.IsSpikeball();
             bool clone = pc.isClone;
             // Half-height is 0.36 for a spikeball, 0.65 for a clone and 0.75 otherwise.
-            // Multiplying by -up.y mirrors both ends when the player is flipped. Upright at y 2,
-            // the ends are at 1.25 and 2.75.
-            Vector3 topOfPlayer = new Vector3(crb.position.x, crb.position.y + ((spikeball ? 0.36f : clone ? 0.65f : 0.75f) * -pc.transform.TransformDirection(Vector3.up).y));
-            Vector3 bottomOfPlayer = new Vector3(crb.position.x, crb.position.y - ((spikeball ? 0.36f : clone ? 0.65f : 0.75f) * -pc.transform.TransformDirection(Vector3.up).y));
+            // Multiplying by up.y mirrors both ends when the player is flipped. Upright at y 2,
+            // the ends are at 2.75 and 1.25.
+            Vector3 topOfPlayer = new Vector3(crb.position.x, crb.position.y + ((spikeball ? 0.36f : clone ? 0.65f : 0.75f) * pc.transform.TransformDirection(Vector3.up).y));
+            Vector3 bottomOfPlayer = new Vector3(crb.position.x, crb.position.y - ((spikeball ? 0.36f : clone ? 0.65f : 0.75f) * pc.transform.TransformDirection(Vector3.up).y));
             // Plane.Raycast returns false when the plane is behind the start or parallel to the
             // ray, so a pound needs buttonPlane ahead along it.
             if (buttonPlane.Raycast(new Ray(topOfPlayer - (pc.transform.TransformDirection(Vector3.up) * 0.1f), (bottomOfPlayer - topOfPlayer).normalized), out float distance))

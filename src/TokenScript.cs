@@ -66,12 +66,12 @@ public class TokenScript : MonoBehaviour {
  
     public void OnTriggerEnter2D(Collider2D collision) {
         GlobalScript gs = GlobalScript.GetInstance();
-        // passCheck stays true only when every token in the level is already unlocked, and also
-        // when there is no GlobalScript.
+        // passCheck stays true only when every other token in the level is already unlocked, and
+        // also when there is no GlobalScript.
         bool passCheck = true;
         if(gs != null) {
             for(int i = 0; i < gs.curLevel.bubbaTokens.Length; i++) {
-                if(!gs.curLevel.bubbaTokens[i]) {
+                if(i != tokenNum && !gs.curLevel.bubbaTokens[i]) {
                     passCheck = false;
                 }
             }
