@@ -72,7 +72,6 @@ public class CollectibleTests : EngineTest
     [Fact]
     public void C1_TrailWaitsForPlayer_NineNewest()
     {
-        CycleManager.frameSpeed = 1; // base leaves 0
         Add<MainScript>();
         var trail = Add<ObjectTrailScript>();
         GameObject root = Stache(Obj("Trail"));

@@ -7,13 +7,6 @@ public class MusicTests : EngineTest
 {
     const float D = 1 / 8f;
 
-    // initial statics
-    public MusicTests()
-    {
-        CycleManager.frameSpeed = 1;
-        Observer.ItemCollision_PlaySword = Observer.ItemCollision_PlayShuriken = delegate { };
-    }
-
     static T Make<T>(Action<T> set = null, params Type[] with) where T : Component
     {
         GameObject g = Obj(typeof(T).Name, with);

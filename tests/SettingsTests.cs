@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection.Emit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,19 +8,6 @@ using static Xunit.Assert;
 
 public class SettingsTests : EngineTest
 {
-    // The base zeroes statics (reflection won't re-run a .cctor): run the initialisers.
-    public SettingsTests()
-    {
-        foreach (var t in typeof(MainScript).Assembly.GetTypes())
-            if (t.TypeInitializer is var c && c != null && !t.IsGenericTypeDefinition)
-            {
-                var m = new DynamicMethod("", null, null, t.Module, true);
-                var il = m.GetILGenerator();
-                il.Emit(OpCodes.Call, c); il.Emit(OpCodes.Ret);
-                m.Invoke(null, null);
-            }
-    }
-
     static TextMeshProUGUI Txt() => Add<TextMeshProUGUI>();
     static int P(string k) => PlayerPrefs.GetInt(k);
 
