@@ -63,12 +63,12 @@ public class NoodleScript : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        // The line renderer's first two positions define the end points, so the line must keep at
-        // least two positions.
+        // The line renderer's first and last positions define the end points, so the line must keep
+        // at least two positions.
         if (startPoint != null)
             startPoint.transform.localPosition = GetComponent<LineRenderer>().GetPosition(0);
         if (endPoint != null)
-            endPoint.transform.localPosition = GetComponent<LineRenderer>().GetPosition(1);
+            endPoint.transform.localPosition = GetComponent<LineRenderer>().GetPosition(GetComponent<LineRenderer>().positionCount - 1);
 
         // Bulge size comes from the handle's distance to the midpoint of the line, scaled by
         // distanceLimiter.

@@ -28,7 +28,7 @@ public class TextArea : MonoBehaviour
     {
         // Lists are indexed by language, then by the "Help" preference, then by language again
         // inside GetText.
-        textBox.text = texts[(int)currentLanguage].translations[PlayerPrefs.GetInt("Help")].GetText();
+        textBox.text = texts[PlayerPrefs.GetInt("Language")].translations[PlayerPrefs.GetInt("Help")].GetText();
     }
 }
 [System.Serializable]

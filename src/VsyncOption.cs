@@ -18,6 +18,7 @@ public class VsyncOption : MonoBehaviour {
             gs.lastLanguage = TextSystem.instance.currentLanguage;
 
             currentLanguage = TextSystem.instance.currentLanguage;
+            SetStrings();
         }
 
         if(po.showingLevelSelect == false && po.showingTips == false) {
