@@ -18,6 +18,7 @@ public class TextSystem : MonoBehaviour
     public void SetLanguage(int i)
     {
         currentLanguage = languages[i];
+        MainScript.language = currentLanguage;
         PlayerPrefs.SetInt("Language", (int)currentLanguage);
         changeLanguage?.Invoke(false);
     }
@@ -42,6 +43,7 @@ public class TextSystem : MonoBehaviour
     {
         instance = this;
         currentLanguage = (Language)PlayerPrefs.GetInt("Language");
+        MainScript.language = currentLanguage;
         languages = new List<Language>((Language[])System.Enum.GetValues(typeof(Language)));
     }
 
