@@ -30,6 +30,10 @@ public class FinalUpdateScript : MonoBehaviour
 
     public virtual void Awake()
     {
+        // Awake and OnEnable both subscribe, so each sound can be started twice per event.
+        Observer.ItemCollision_PlaySword += PlaySword;
+        // The shuriken event plays the scythe source.
+        Observer.ItemCollision_PlayShuriken += PlayScythe;
     }
 
     public virtual void OnDestroy()

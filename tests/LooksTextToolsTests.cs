@@ -178,7 +178,6 @@ public class LooksTextToolsTests : EngineTest
     [Fact]
     public void T1_Language()
     {
-        SettingsSaver.saveData = new SaveData(); // initialiser not re-run
         PlayerPrefs.SetInt("Help", 1);
         var po = Child(Texts().gameObject, "PO").AddComponent<PauseOption>();
         po.labelText = po.gameObject.AddComponent<TextMeshProUGUI>();

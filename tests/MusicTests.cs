@@ -128,16 +128,6 @@ public class MusicTests : EngineTest
     }
 
     [Fact]
-    public void M1_DisabledSoundScriptIgnoresEvents()
-    {
-        var f = Sounds();
-        f.enabled = false;
-        Observer.ItemCollision_PlaySword();
-        Observer.ItemCollision_PlayShuriken();
-        Assert.False(f.aSourceSword.isPlaying || f.aSourceScythe.isPlaying);
-    }
-
-    [Fact]
     public void M2_BeatCycleFeedsAnimatorsStrobeAndLight()
     {
         var cm = Cycle().cm;

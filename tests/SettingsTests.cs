@@ -18,7 +18,7 @@ public class SettingsTests : EngineTest
         p.labels = ScriptableObject.CreateInstance<TranslationCollection>();
         p.labels.translations = new List<Translation>();
         p.labels.translationsDefault = new List<string> { "a", "b", "c", "d" };
-        p.subMenuInts = new int[9];
+        p.subMenuInts = new int[9]; p.optionContent = p.transform;
         return p;
     }
 
