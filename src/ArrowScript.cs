@@ -61,7 +61,7 @@ public class ArrowScript : MonoBehaviour
     //Plays Peko's laugh
     public void PlayPekoLaugh()
     {
-        // Spawns the fourth object of the active pack, which survives scene loads.
+        // Spawns the third object of the active pack, which survives scene loads.
         GameObject.DontDestroyOnLoad(GameObject.Instantiate(CharacterPack.activePack.objects[2], new Vector3(0, 0, -5), Quaternion.identity, null));
     }
     //Awake

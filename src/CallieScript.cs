@@ -34,9 +34,9 @@ public class CallieScript : MonoBehaviour
         if (!stop)
         {
             // While alive and moving the ground plane grows toward 1.0 when vertical speed is at
-            // least 4, otherwise toward 0.7; when still or absorbing it shrinks toward 0.
+            // least 4, otherwise toward 0.7; when still, absorbing or defeated it shrinks toward 0.
             if (enScript.enState != EnemyState.Dead)
-                if (currentState != CalliState.Still && enScript.enState != EnemyState.Absorbing)
+                if (currentState != CalliState.Still && enScript.enState == EnemyState.Attacking)
                     groundPlane.transform.localScale = new Vector3(Mathf.Lerp(groundPlane.transform.localScale.x, (Mathf.Abs(rb.velocity.y) >= 4.0f ? 1.0f : 0.7f), 0.1f), 0.01f, Mathf.Lerp(groundPlane.transform.localScale.z, (Mathf.Abs(rb.velocity.y) >= 4.0f ? 1.0f : 0.7f), 0.1f));
                 else
                     groundPlane.transform.localScale = new Vector3(Mathf.Lerp(groundPlane.transform.localScale.x, 0.0f, 0.1f), 0.0f, Mathf.Lerp(groundPlane.transform.localScale.z, 0.0f, 0.1f));

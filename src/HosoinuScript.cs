@@ -35,7 +35,7 @@ public class HosoinuScript : MonoBehaviour
         {
             // The horizontal sign comes from dir, and dir 0 counts as -1. The vertical component
             // is the y of the body's rotated up vector.
-            targetRb.velocity = new Vector2(speed * (dir > 0 ? 1f : -1f), targetRb.GetRelativeVector(Vector2.up).y);
+            targetRb.velocity = new Vector2(Mathf.Abs(speed) * (dir > 0 ? 1f : -1f), targetRb.GetRelativeVector(Vector2.up).y);
         }
     }
 
@@ -61,7 +61,7 @@ public class HosoinuScript : MonoBehaviour
     }
     public void CollisionStuff2D(Collision2D collision)
     {
-        Rigidbody2D newRb = collision.otherRigidbody;
+        Rigidbody2D newRb = collision.rigidbody;
         // Only reacts to a body that carries a PlayerScript and is not targetRb.
         if (newRb.GetComponent<PlayerScript>() && (targetRb == null || newRb != targetRb))
         {
