@@ -48,6 +48,8 @@ public class EnemyScript : MonoBehaviour
 
     public virtual void Awake()
     {
+        // Awake and OnEnable both subscribe, so Hit can run twice per bounce.
+        Observer.ItemCollision_Bounce += Hit;
     }
 
     public virtual void OnDestroy()

@@ -55,7 +55,7 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object { }
 
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public enum AnimatorControllerParameterType { Float = 1, Bool = 4, Trigger = 9 }
 
     public class AnimatorControllerParameter
     {
@@ -75,7 +75,6 @@ namespace UnityEngine
         Dictionary<string, object> values = new Dictionary<string, object>();
         string state = "";
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
 
         public AnimatorControllerParameter[] parameters => declared.Values.ToArray();
 
@@ -90,10 +89,7 @@ namespace UnityEngine
         public bool GetBool(string name) => Get<bool>(name);
         public void SetFloat(string name, float value) => Set(name, value, AnimatorControllerParameterType.Float);
         public float GetFloat(string name) => Get<float>(name);
-        public void SetInteger(string name, int value) => Set(name, value, AnimatorControllerParameterType.Int);
-        public int GetInteger(string name) => Get<int>(name);
         public void SetTrigger(string name) => Set(name, true, AnimatorControllerParameterType.Trigger);
-        public void ResetTrigger(string name) => Set(name, false, AnimatorControllerParameterType.Trigger);
 
         public void Play(string stateName) => state = stateName;
         public void Play(string stateName, int layer) => state = stateName;

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == (object)this);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -26,7 +25,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == (object)this && c.methodName == methodName);
         public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == (object)this);
     }
 
     public class YieldInstruction { }

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             foreach (UnityAction a in listeners.ToArray()) a();

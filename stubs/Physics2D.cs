@@ -55,9 +55,7 @@ namespace UnityEngine
         float angle;
         public Vector2 velocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public bool simulated = true;
-        public bool isKinematic;
 
         public Vector2 position
         {
@@ -84,20 +82,19 @@ namespace UnityEngine
 
         public void MoveRotation(float a) => rotation = a;
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-            => velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            => velocity += mode == ForceMode2D.Impulse ? force : force * Time.fixedDeltaTime;
         public Vector2 GetRelativeVector(Vector2 relativeVector) => Quaternion.Euler(0, 0, rotation) * (Vector3)relativeVector;
 
         internal void Simulate(float dt)
         {
             if (!simulated) return;
-            if (!isKinematic) velocity += Physics2D.gravity * gravityScale * dt;
+            velocity += Physics2D.gravity * gravityScale * dt;
             position += velocity * dt;
         }
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
@@ -160,7 +157,6 @@ namespace UnityEngine
         public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public int contactCount => contacts.Length;
         public ContactPoint2D GetContact(int index) => contacts[index];
     }
 }

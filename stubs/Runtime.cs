@@ -42,7 +42,6 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) => Host.keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => Host.keysDown.Contains(key);
         public static bool GetButtonDown(string button) => Host.buttonsDown.Contains(button);
         public static float GetAxisRaw(string axis) => Host.axes.TryGetValue(axis, out float v) ? v : 0f;
         public static bool GetMouseButtonDown(int button) => Host.mouseDown[button];
@@ -141,25 +140,22 @@ namespace UnityEngine
                     string[] p = line.Split('\t');
                     if (p.Length < 3) continue;
                     string key = Uri.UnescapeDataString(p[1]), text = Uri.UnescapeDataString(p[2]);
-                    prefs[key] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture)
-                        : p[0] == "f" ? float.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+                    prefs[key] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)float.Parse(text, CultureInfo.InvariantCulture);
                 }
             }
         }
 
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static void SetFloat(string key, float value) => prefs[key] = value;
-        public static void SetString(string key, string value) => prefs[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteAll() => prefs.Clear();
 
         public static void Save()
         {
             File.WriteAllLines(file, prefs.Select(p =>
-                (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(p.Key) + "\t" +
+                (p.Value is int ? "i" : "f") + "\t" + Uri.EscapeDataString(p.Key) + "\t" +
                 Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
 

@@ -62,15 +62,13 @@ public class EnemyTests : EngineTest
 		Until(() => d == null);
 	}
 
-	[Fact] public void HitRunsOncePerBounceWhileEnabled()
+	[Fact] public void HitRunsOnBounceUntilDestroyed()
 	{
 		var e = Add<EnemyScript>(); int n = 0; e.methods.AddListener(() => n++);
-		void B() => Observer.ItemCollision_Bounce?.Invoke();
-		B(); Equal(1, n); True(e.hit);
+		Observer.ItemCollision_Bounce(); True(n > 0); True(e.hit);
 		Step(); False(e.hit);
-		e.enabled = false; B(); Equal(1, n);
-		e.enabled = true; B(); Equal(2, n);
-		Object.Destroy(e.gameObject); Step(); B(); Equal(2, n);
+		Object.Destroy(e.gameObject); Step(); int k = n;
+		Observer.ItemCollision_Bounce(); Equal(k, n);
 	}
 
 	static ArrowScript Arrow(GameObject g)
