@@ -42,9 +42,11 @@ namespace UnityEngine
             if (!on) Stop();
         }
 
-        // A playing source's time runs with the frames; it stops at the clip's end unless it loops.
+        // A playing source's time runs with the frames; it stops at the clip's end unless it loops,
+        // and when its clip is taken away.
         internal void Advance(float dt)
         {
+            if (clip == null) Stop();
             if (!playing) return;
             time += dt * Mathf.Abs(pitch);
             if (time < clip.length) return;

@@ -95,6 +95,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Host.SendToAll("OnApplicationQuit");
+            PlayerPrefs.Save();
             Host.quit = true;
         }
 

@@ -110,7 +110,7 @@ public class PlatformTests : EngineTest
     public void P2_Okayu()
     {
         var m = Obj("M", typeof(AudioSource)).AddComponent<MusicLooper>(); m.aSource = m.GetComponent<AudioSource>();
-        m.aSource.clip = Clip(10); var plat = Obj("P", typeof(BoxCollider2D), typeof(MeshRenderer));
+        m.aSource.clip = Clip(10); m.aSource.Play(); var plat = Obj("P", typeof(BoxCollider2D), typeof(MeshRenderer));
         var ps = plat.AddComponent<PlatformScript>(); ps.rend = plat.GetComponent<MeshRenderer>();
         ps.rend.material.SetInt("_IsLocked", 1); var o = Off(typeof(Animator), typeof(OkayuPlatformScript));
         var ok = o.GetComponent<OkayuPlatformScript>(); ok.platform = plat; ok.platformQuad = Obj("Q", typeof(MeshRenderer));
