@@ -32,12 +32,13 @@ public class EnemyScript : MonoBehaviour
     }
 
     /// <summary>
-    /// After t seconds the enemy is Dead.
+    /// After t seconds the enemy is Dead, if it is still Defeated.
     /// </summary>
     public IEnumerator DefeatWait(float t)
     {
         yield return new WaitForSeconds(t);
-        enState = EnemyState.Dead;
+        if (enState == EnemyState.Defeated)
+            enState = EnemyState.Dead;
     }
 
 

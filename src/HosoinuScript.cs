@@ -62,8 +62,9 @@ public class HosoinuScript : MonoBehaviour
     public void CollisionStuff2D(Collision2D collision)
     {
         Rigidbody2D newRb = collision.rigidbody;
-        // Only reacts to a body that carries a PlayerScript and is not targetRb.
-        if (newRb.GetComponent<PlayerScript>() && (targetRb == null || newRb != targetRb))
+        // Only reacts to a body that carries a PlayerScript and is not targetRb; contacts without a
+        // body are passed over.
+        if (newRb != null && newRb.GetComponent<PlayerScript>() && (targetRb == null || newRb != targetRb))
         {
             //play sound
             PlaySound();

@@ -58,6 +58,7 @@ public class LevelLoader : MonoBehaviour
     {
         if (StartLoad) return;
         level = l;
+        levelName = null;
         startLoad = true;
         Observer.OnLoadNewScene();
         // These coroutines are started by name, so stopping them by name matches.

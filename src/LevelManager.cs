@@ -51,7 +51,7 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first index of bubbaTokens still locked, or bubbaTokens.Length when all are unlocked.
+    /// The first index of bubbaTokens still locked, or the last index when all are unlocked.
     /// </summary>
     public int GetUnlockedTokenNum()
     {
@@ -60,7 +60,7 @@ public class LevelManager : MonoBehaviour
             if (!bubbaTokens[i])
                 return i;
         }
-        return bubbaTokens.Length;
+        return bubbaTokens.Length - 1;
     }
 
     public void UnlockToken(int i)

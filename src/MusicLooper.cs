@@ -52,11 +52,12 @@ public class MusicLooper : MonoBehaviour
         // and SetVictory turn it on).
         if (!aSource.isPlaying && canPlayNext)
         {
-            // Victory music plays once, without looping; clearing victory stops it from
-            // retriggering.
+            // Victory music plays once, without looping; clearing victory and canPlayNext stops it
+            // from retriggering.
             if (victory)
             {
                 victory = false;
+                canPlayNext = false;
                 currentTrack = 1;
                 aSource.loop = false;
                 aSource.clip = victoryMusic;

@@ -21,6 +21,7 @@ public class TextSystem : MonoBehaviour
         MainScript.language = currentLanguage;
         PlayerPrefs.SetInt("Language", (int)currentLanguage);
         changeLanguage?.Invoke(false);
+        Observer.UpdateText();
     }
 
     /// <summary>
@@ -45,12 +46,5 @@ public class TextSystem : MonoBehaviour
         currentLanguage = (Language)PlayerPrefs.GetInt("Language");
         MainScript.language = currentLanguage;
         languages = new List<Language>((Language[])System.Enum.GetValues(typeof(Language)));
-    }
-
-    //OnDestroy
-    public void OnDestroy()
-    {
-        if (instance == this)
-            instance = null;
     }
 }

@@ -12,7 +12,7 @@ public class VsyncOption : MonoBehaviour {
         GlobalScript gs = GlobalScript.GetInstance();
         // Refreshes the default label only when the language has changed since the last frame.
         if(gs.lastLanguage != TextSystem.instance.currentLanguage) {
-            po.defaultOptString = "Default vSync: " + gs.translatedText[(int)Language.Japanese];
+            po.defaultOptString = "Default vSync: " + gs.translatedText[(int)TextSystem.instance.currentLanguage];
             po.defaultOptText.text = po.defaultOptString;
             // Stored so the refresh runs once per change.
             gs.lastLanguage = TextSystem.instance.currentLanguage;

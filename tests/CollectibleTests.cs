@@ -217,6 +217,10 @@ public class CollectibleTests : EngineTest
         Pad(c, "Telepad");
         Step(40);
         Assert.True(c.dead && c && !lm.bubbaTokens[5]);
+        lm.bubbaTokens = Locked();
+        var d = Token();
+        Pad(d, "TelepadFin");
+        Assert.False(d.dead);
     }
 
     static LevelButtonScript Button()

@@ -43,7 +43,7 @@ public class EnemyTests : EngineTest
 		Until(() => c.respawnPoint.gameObject.activeSelf); Equal(Vector3.zero, pl.transform.localScale);
 		float t0 = Time.time;
 		Until(() => c.enScript.enState == EnemyState.Dead); Equal(3, Time.time - t0, 1);
-		c.Respawn();
+		c.Respawn(); Step();
 		Equal(new Vector3(1, 1), c.transform.position); Equal(EnemyState.Attacking, c.enScript.enState);
 		False(c.respawnPoint.gameObject.activeSelf); Equal(CalliState.Still, c.currentState);
 	}
@@ -187,6 +187,7 @@ public class EnemyTests : EngineTest
 		p.rb.velocity = Vector2.zero; Hit(h, p, Vector2.left);
 		Near(new Vector2(-5, 0), p.rb.velocity); Equal(1, h.dir);
 		Hit(h, Obj("Rock", typeof(Rigidbody2D), typeof(BoxCollider2D)).transform, Vector2.up); Equal(1, h.dir);
+		Hit(h, Obj("Ground", typeof(BoxCollider2D)).transform, Vector2.up); Equal(1, h.dir);
 		h.dir = 0; Hit(h, p, Vector2.left); NotEqual(0, h.dir);
 		h.startDir = -1; Observer.ResetCheckpoint(); Step(); Equal(-2, h.targetRb.velocity.x);
 	}

@@ -36,7 +36,8 @@ public class LevelFlowTests : EngineTest
 
     static void Level()
     {
-        Add<LevelLoader>(); Add<MainScript>(); Hud(); Player();
+        Texts(); Add<LevelLoader>(); Add<MainScript>(); Hud(); Player();
+        Opt("Retry").transform.SetParent(null);
     }
 
     static PauseScreen Pause(params PauseOption[] opts)
@@ -49,7 +50,6 @@ public class LevelFlowTests : EngineTest
         return ps;
     }
 
-    // under the TextSystem: destroyed before it
     static PauseOption Opt(string label, params string[] sel)
     {
         var o = Child(TextSystem.instance.gameObject, "Opt", typeof(PauseOption)).GetComponent<PauseOption>();
@@ -112,6 +112,13 @@ public class LevelFlowTests : EngineTest
         Assert.Equal("Boss", SceneManager.GetActiveScene().name);
         Assert.True(h.isLoading && h.restartCircle.gameObject.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        Host.RegisterScene("Level1", 1, () => { Add<LevelLoader>(); Player(); });
+        LevelLoader.loader.LoadLevel(1);
+        Step(2);
+        Observer.SetRestart();
+        Step(2);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -108,7 +108,7 @@ public class MusicTests : EngineTest
     [Fact]
     public void M1_VictoryOnceAndFadeOut()
     {
-        var l = Looper(1);
+        var l = Looper(3);
         l.SetMusic(0);
         Step(1, D);
         l.SetVictory();

@@ -122,6 +122,8 @@ public class SettingsTests : EngineTest
         False(fr.gameObject.activeSelf || PlayerPrefsX.GetBool("FramerateCounter", true));
         o.QuitGame();
         True(Host.quit);
+        PlayerPrefs.path = PlayerPrefs.path;
+        True(PlayerPrefsX.GetBool("FullScreen") && !PlayerPrefsX.GetBool("FramerateCounter", true));
     }
 
     [Fact]
@@ -182,12 +184,11 @@ public class SettingsTests : EngineTest
         True(fps.enabled);
 
         ts.SetLanguage(2);
+        Equal(new[] { "Afficher", "Cacher" }, vb.subMenuPhrases);
         po.subMenuInts[8] = 1;
         hud.GetComponent<HUDScript>().FullScreenButton();
         Equal(FullScreenMode.Windowed, Screen.fullScreenMode);
-        Equal(new[] { "Afficher", "Cacher" }, vb.subMenuPhrases);
         ts.SetLanguage(1);
-        Observer.UpdateText();
         Equal((Language.Japanese, "Afficher"), (fc.currentLanguage, vb.subMenuPhrases[0]));
     }
 
@@ -230,7 +231,7 @@ public class SettingsTests : EngineTest
         Equal(("D", 1), (po.defaultOptText.text, QualitySettings.GetQualityLevel()));
         ts.SetLanguage(2);
         Step();
-        Equal("Default vSync: Jp", po.defaultOptText.text);
+        Equal("Default vSync: Fr", po.defaultOptText.text);
 
         Host.Axis("Horizontal", -1);
         Step(10);
