@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             if (f.IsStatic || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (engineType) return true;
-            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) return false;
+            if (!f.IsPublic) return false;
             Type t = f.FieldType;
             return !t.IsInterface && !(t.IsGenericType && t.GetGenericTypeDefinition() != typeof(List<>));
         }

@@ -41,11 +41,11 @@ namespace UnityEngine
         /// <summary>Destroys every object and puts the engine's state back to a fresh start.</summary>
         public static void Reset()
         {
-            // The old run's teardown messages may fail (the engine logs them and goes on).
+            // The old run's teardown messages may fail; a new run passes over them.
             foreach (GameObject go in gameObjects.ToList())
                 if (go.transform.parent == null) try { DestroyNow(go); } catch (Exception) { }
             allObjects.Clear(); gameObjects.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
-            scenes.Clear(); pendingScene = null; pendingLoad = null; activeScene = new Scene("", -1);
+            scenes.Clear(); pendingScene = null; pendingLoad = null; activeScene = new Scene("");
             keysDown.Clear(); nextKeysDown.Clear(); buttonsDown.Clear(); nextButtonsDown.Clear(); axes.Clear();
             Array.Clear(mouseDown); Array.Clear(mouseUp); Array.Clear(nextMouseDown); Array.Clear(nextMouseUp);
             Input.mousePosition = Vector3.zero;
@@ -70,7 +70,6 @@ namespace UnityEngine
             pendingScene = name;
             return pendingLoad = new AsyncOperation();
         }
-        internal static string SceneName(int index) => scenes.FirstOrDefault(s => s.Value.index == index).Key;
 
         /// <summary>Input for the next frame: a key pressed down (and held during that frame).</summary>
         public static void KeyDown(KeyCode key) => nextKeysDown.Add(key);
@@ -148,7 +147,7 @@ namespace UnityEngine
             pendingScene = null;
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(go);
             var (index, build) = scenes[name];
-            activeScene = new Scene(name, index);
+            activeScene = new Scene(name);
             build();
             op.isDone = true;
             foreach (MonoBehaviour mb in Behaviours().Where(m => m.awoken && m.gameObject.activeInHierarchy)) Call(mb, "OnLevelWasLoaded", index);
@@ -298,9 +297,8 @@ namespace UnityEngine
             {
                 invokes.Remove(inv);
                 if (inv.owner.destroyed) continue;
-                if (FindMethod(inv.owner.GetType(), inv.method, 0) == null)
+                if (!Call(inv.owner, inv.method))
                     Debug.LogError($"Trying to Invoke method: {inv.owner.GetType().Name}.{inv.method} couldn't be called.");
-                else Call(inv.owner, inv.method);
             }
         }
 

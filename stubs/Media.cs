@@ -94,7 +94,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => Set(name, true, AnimatorControllerParameterType.Trigger);
 
         public void Play(string stateName) => state = stateName;
-        public void Play(string stateName, int layer) => state = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
 
@@ -111,7 +110,7 @@ namespace UnityEngine
         public static Shader Find(string name) => new Shader { name = name };
     }
 
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureWrapMode { Repeat }
 
     public class Texture : Object
     {
@@ -206,14 +205,13 @@ namespace UnityEngine
             }
             set { shared = value; ownMaterial = true; }
         }
-        public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public class MeshRenderer : Renderer { }
     public class MeshFilter : Component { }
     public class ParticleSystemRenderer : Renderer { }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteDrawMode { Simple, Tiled }
 
     public class SpriteRenderer : Renderer
     {
@@ -222,7 +220,7 @@ namespace UnityEngine
         public Vector2 size;
         public SpriteDrawMode drawMode;
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {

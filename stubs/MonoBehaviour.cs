@@ -24,7 +24,6 @@ namespace UnityEngine
             return Host.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == (object)this && c.methodName == methodName);
-        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
     }
 
     public class YieldInstruction { }
@@ -49,6 +48,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }

@@ -23,16 +23,14 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        public Scene(string name) { this.name = name; }
         public string name { get; }
-        public int buildIndex { get; }
     }
 
     /// <summary>Loads the scenes the host registered; the load completes at the end of the frame.</summary>
     public static class SceneManager
     {
         public static AsyncOperation LoadSceneAsync(string sceneName) => Host.RequestLoad(sceneName);
-        public static AsyncOperation LoadSceneAsync(int buildIndex) => Host.RequestLoad(Host.SceneName(buildIndex) ?? "#" + buildIndex);
         public static void LoadScene(string sceneName) => Host.RequestLoad(sceneName);
         public static Scene GetActiveScene() => Host.activeScene;
     }
@@ -52,7 +50,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class Slider : Behaviour
@@ -68,6 +65,5 @@ namespace TMPro
     public class TextMeshProUGUI : Behaviour
     {
         public string text = "";
-        public Color color = Color.white;
     }
 }

@@ -34,9 +34,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name) => Array.IndexOf(Host.layers, name);
         public static int GetMask(params string[] names)
         {
@@ -69,7 +66,7 @@ namespace UnityEngine
             get
             {
                 float z = transform.eulerAngles.z;
-                if (!Mathf.Approximately(Mathf.Repeat(angle, 360f), z) && Mathf.Abs(Mathf.DeltaAngle(angle, z)) > 1e-3f) angle = z;
+                if (Mathf.Abs(Mathf.DeltaAngle(angle, z)) > 1e-3f) angle = z;
                 return angle;
             }
             set
@@ -154,9 +151,6 @@ namespace UnityEngine
         public Collider2D collider { get; }
         public Collider2D otherCollider { get; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         public ContactPoint2D GetContact(int index) => contacts[index];
     }
 }

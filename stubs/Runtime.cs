@@ -17,26 +17,24 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             frameDelta = dt * timeScale;
             time += frameDelta;
         }
 
         internal static void Reset()
         {
-            frameDelta = fixedAccumulator = 0; time = unscaledDeltaTime = 0; frameCount = 0;
+            frameDelta = fixedAccumulator = 0; time = 0; frameCount = 0;
             timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false;
         }
     }
 
-    public enum KeyCode { None, Return, Escape, Space, R, F1, F2, F3 }
+    public enum KeyCode { R, F1, F3 }
 
     public static class Input
     {
@@ -48,7 +46,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => Host.mouseUp[button];
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, Windowed }
 
     public struct Resolution
     {
@@ -62,7 +60,7 @@ namespace UnityEngine
         public static int height { get; private set; }
         /// <summary>The monitor's own size and refresh rate.</summary>
         public static Resolution currentResolution { get; set; }
-        public static FullScreenMode fullScreenMode { get => mode; set => mode = value; }
+        public static FullScreenMode fullScreenMode => mode;
         public static bool fullScreen
         {
             get => mode != FullScreenMode.Windowed;
@@ -82,7 +80,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WebGLPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, WebGLPlayer }
 
     public static class Application
     {
@@ -182,7 +180,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
