@@ -42,7 +42,7 @@ static class Program
 
     static void BuildLevel()
     {
-        new GameObject("Loader", typeof(LevelLoader)).tag = "Loader";
+        new GameObject("Loader", typeof(LevelLoader));
         var main = new GameObject("Main").AddComponent<MainScript>();
         new GameObject("Panel", typeof(StateEngine)).tag = "Panel";
 
@@ -77,15 +77,5 @@ static class Program
         main.moustachePrefab.GetComponent<MoustacheScript>().vfxPrefab = vfx;
         main.AddMoustache(new Vector3(3, 1, 0));
         main.AddMoustache(new Vector3(6, 2, 0));
-
-        var checkpoint = new GameObject("Start Checkpoint", typeof(BoxCollider2D)).AddComponent<CheckpointScript>();
-        checkpoint.isStartCheckpoint = true;
-
-        var looper = new GameObject("Music", typeof(AudioSource)).AddComponent<MusicLooper>();
-        looper.aSource = looper.GetComponent<AudioSource>();
-        looper.musicTracks.Add(new MusicTrack { clip = AudioClip.Create("Level Theme", 44100 * 90, 2, 44100, false) });
-        looper.musicTracks.Add(new MusicTrack { clip = AudioClip.Create("Victory", 44100 * 5, 2, 44100, false) });
-        looper.SetMusic(0);
-        looper.aSource.Play();
     }
 }

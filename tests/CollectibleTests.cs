@@ -25,7 +25,6 @@ public class CollectibleTests : EngineTest
         return main;
     }
 
-    static void Touch(Component g, Component by) => g.SendMessage("OnTriggerEnter2D", by.GetComponent<Collider2D>());
     static float Sat(GameObject m) => m.GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_MiveRelSaturation");
 
     [Fact]
@@ -287,8 +286,6 @@ public class CollectibleTests : EngineTest
         }
         Assert.Equal(0.98f, b.levelTimer, 4);
     }
-
-    class Mercy : MercyScript { public int starts; public override void Start() => starts++; }
 
     static MoustacheTriggerScript Trigger(out AudioSource[] timers, bool tick = true)
     {

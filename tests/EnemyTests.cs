@@ -133,7 +133,7 @@ public class EnemyTests : EngineTest
 		foreach (var t in ts) { InRange(t.transform.localScale.x, .75f, 1.25f); Equal(t.transform.localScale, t.tarantulaSprite.transform.localScale); }
 		var f = Get<FallingTarantula>(ts[0]); float y = f.transform.position.y;
 		Step(); True(f.transform.position.y < y);
-		f.SendMessage("OnTriggerEnter2D", Box(p)); Equal(0, gm.aliveTimer);
+		Touch(f, p); Equal(0, gm.aliveTimer);
 		gm.aliveTimer = 1200; Step(); int k = N<TarantulaScript>(); Step(60); Equal(0, s.difficulty); Equal(k, N<TarantulaScript>());
 		p.rb.velocity = new Vector2(20, 0); Step(5); True(N<TarantulaScript>() > k);
 	}
@@ -146,9 +146,9 @@ public class EnemyTests : EngineTest
 		f.SetDifficulty(1.5f); f.SetDifficulty(1.5f);
 		float y = f.transform.position.y, z = f.transform.eulerAngles.z; Step();
 		Equal(-4.5f / 60, f.transform.position.y - y, 4); Equal(2.25f * r / 60, f.transform.eulerAngles.z - z, 2);
-		f.SendMessage("OnTriggerEnter2D", Box(p)); Step(); True(f != null);
+		Touch(f, p); Step(); True(f != null);
 		Get<ItemCollision>(p).invincibility = true;
-		f.SendMessage("OnTriggerEnter2D", Box(p)); Step(); True(f == null); True(gm.aliveTimer > 0);
+		Touch(f, p); Step(); True(f == null); True(gm.aliveTimer > 0);
 		f = Add<FallingTarantula>(); Step(); True(f != null);
 		p.transform.position = new Vector3(0, -40); Step(); True(f == null);
 	}

@@ -43,6 +43,21 @@ public abstract class EngineTest
         return g;
     }
 
+    /// <summary>An object whose components are set up while it is inactive, then woken.</summary>
+    protected static T Make<T>(Action<T> set = null, params Type[] with) where T : Component
+    {
+        GameObject g = Obj(typeof(T).Name, with);
+        g.SetActive(false);
+        T c = g.AddComponent<T>();
+        set?.Invoke(c);
+        g.SetActive(true);
+        return c;
+    }
+
+    protected static void Touch(Component g, Component by) => g.SendMessage("OnTriggerEnter2D", by.GetComponent<Collider2D>());
+
+    protected class Mercy : MercyScript { public int starts; public override void Start() => starts++; }
+
     protected static AudioClip Clip(float seconds) => AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);
 
     /// <summary>The language system with the text data file that ships in src/.</summary>

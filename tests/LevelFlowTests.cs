@@ -6,19 +6,7 @@ using Xunit;
 
 public class LevelFlowTests : EngineTest
 {
-    class Mercy : MercyScript { public int starts; public override void Start() => starts++; }
-
     static TextMeshProUGUI Text(GameObject g) => Child(g, "T", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-
-    static T Wired<T>(System.Action<T> set) where T : Component
-    {
-        var g = new GameObject("W");
-        g.SetActive(false);
-        var c = g.AddComponent<T>();
-        set(c);
-        g.SetActive(true);
-        return c;
-    }
 
     static HUDScript Hud()
     {
@@ -37,7 +25,7 @@ public class LevelFlowTests : EngineTest
     static void Level()
     {
         Texts(); Add<LevelLoader>(); Add<MainScript>(); Hud(); Player();
-        Opt("Retry").transform.SetParent(null);
+        Opt("Retry");
     }
 
     static PauseScreen Pause(params PauseOption[] opts)
@@ -52,7 +40,7 @@ public class LevelFlowTests : EngineTest
 
     static PauseOption Opt(string label, params string[] sel)
     {
-        var o = Child(TextSystem.instance.gameObject, "Opt", typeof(PauseOption)).GetComponent<PauseOption>();
+        var o = Obj("Opt", typeof(PauseOption)).GetComponent<PauseOption>();
         o.label = label;
         o.labelText = Text(o.gameObject);
         o.selectionText = Text(o.gameObject);
@@ -169,7 +157,7 @@ public class LevelFlowTests : EngineTest
         var ts = Texts();
         var po = Opt("Full");
         po.subMenuInts = new int[9];
-        var fs = Wired<FullScreenOption>(f => { f.po = po; f.gameObject.AddComponent<VerticalOptionButton>(); });
+        var fs = Make<FullScreenOption>(f => { f.po = po; f.gameObject.AddComponent<VerticalOptionButton>(); });
         Assert.True(Screen.fullScreen);
         po.subMenuInts[8] = 1;
         ts.SetLanguage(2);
@@ -322,7 +310,7 @@ public class LevelFlowTests : EngineTest
         platform.GetComponent<PlatformScript>().rend = platform.AddComponent<MeshRenderer>();
         Obj("Turret").tag = "Turret1";
         Obj("Empty").tag = "ColliderEmpty";
-        var okayu = Wired<OkayuPlatformScript>(o => { o.platform = platform; o.anim = o.gameObject.AddComponent<Animator>(); o.quadMat = new Material((Shader)null); });
+        var okayu = Make<OkayuPlatformScript>(o => { o.platform = platform; o.anim = o.gameObject.AddComponent<Animator>(); o.quadMat = new Material((Shader)null); });
         okayu.active = true;
         platform.SetActive(false);
         var hoso = Obj("Hoso", typeof(Animator)).AddComponent<HosoinuScript>();

@@ -66,7 +66,7 @@ public class LooksTextToolsTests : EngineTest
 
         Step();
         Transform look = cs.transform.Find("Camera/Camera Look Pos");
-        cp.SendMessage("OnTriggerEnter2D", p.GetComponent<Collider2D>());
+        Touch(cp, p);
         Step(10);
         Near(new Vector3(.5f, -.25f), cs.transform.position);
         Near(new Vector3(.5f, .5f), look.localPosition);

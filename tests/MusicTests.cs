@@ -7,16 +7,6 @@ public class MusicTests : EngineTest
 {
     const float D = 1 / 8f;
 
-    static T Make<T>(Action<T> set = null, params Type[] with) where T : Component
-    {
-        GameObject g = Obj(typeof(T).Name, with);
-        g.SetActive(false);
-        T c = g.AddComponent<T>();
-        set?.Invoke(c);
-        g.SetActive(true);
-        return c;
-    }
-
     static MusicLooper Looper(int tracks) => Make<MusicLooper>(l =>
     {
         l.aSource = l.GetComponent<AudioSource>();
