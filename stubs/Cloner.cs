@@ -69,7 +69,7 @@ namespace UnityEngine
 
         static bool Copied(FieldInfo f, bool engineType)
         {
-            if (f.IsStatic || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsStatic || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             if (engineType) return true;
             if (!f.IsPublic) return false;
             Type t = f.FieldType;
