@@ -9,10 +9,10 @@ public class LevelEmptyManager : MonoBehaviour
     public float showLevelsTimer;
     public float showLevelsTimerMax;
 
-    // Start is called before the first frame update
-    public void Start()
+    // Awake runs before any Start
+    public void Awake()
     {
-        // LevelEmptyScript.Start registers through this field, so this Start must run first.
+        // LevelEmptyScript.Start registers through this field, so it is set in Awake.
         manager = this;
     }
 

@@ -45,9 +45,9 @@ public class MoustacheScript : MonoBehaviour
             }
 
             //gradually decrease color saturation
-            if (GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_MiveRelSaturation") > 0.0f)
+            if (GetComponent<MeshRenderer>().material.GetFloat("_MiveRelSaturation") > 0.0f)
             {
-                GetComponent<MeshRenderer>().sharedMaterial.SetFloat("_MiveRelSaturation", GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_MiveRelSaturation") - 0.1f * 60 * Time.deltaTime);
+                GetComponent<MeshRenderer>().material.SetFloat("_MiveRelSaturation", GetComponent<MeshRenderer>().material.GetFloat("_MiveRelSaturation") - 0.1f * 60 * Time.deltaTime);
             }
         }
     }

@@ -30,10 +30,10 @@ public class MusicCycleScript : MonoBehaviour
     {
         if (musicSource != null)
         {
-            // Playback time wraps every samplesPerBeat times numFrames seconds and is divided into
-            // frame units. For example, with 4 frames and 2 per frame, a time of 9 gives 1 mod 8
-            // over 2, which is 0.5.
-            cm.frameNumberFixed = (float)(musicSource.time % (samplesPerBeat * cm.numFrames)) / (samplesPerBeat);
+            // Start has made samplesPerBeat the length of the whole cycle, so playback time wraps
+            // every samplesPerBeat seconds and is divided into frame units. For example, with 4
+            // frames and a cycle of 8, a time of 9 gives 1 mod 8 over 2, which is 0.5.
+            cm.frameNumberFixed = (float)(musicSource.time % samplesPerBeat) / (samplesPerBeat / cm.numFrames);
         }
     }
 

@@ -20,9 +20,8 @@ public class TerrainQualityScript : MonoBehaviour
         if (PlayerPrefs.GetFloat("TerrainDistance") > 0)
         {
             terrain.detailObjectDistance = detailDist[(int)PlayerPrefs.GetFloat("TerrainDistance") - 1];
-            // This assumes the density is also saved and at least 1. At 0 the index is -1 and
-            // throws.
-            terrain.detailObjectDensity = detailDens[(int)PlayerPrefs.GetFloat("TerrainDensity") - 1];
+            // A density that was never saved reads 1, the first entry.
+            terrain.detailObjectDensity = detailDens[(int)PlayerPrefs.GetFloat("TerrainDensity", 1) - 1];
         }
     }
 

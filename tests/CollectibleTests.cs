@@ -246,8 +246,8 @@ public class CollectibleTests : EngineTest
     {
         PlayerPrefs.SetInt("Language", 1);
         var b = Button();
-        Add<LevelEmptyManager>();
         var e = Add<LevelEmptyScript>();
+        Add<LevelEmptyManager>();
         GameObject fin = Obj("Finish Button"), shot = Child(Child(fin, "CompleteScreen"), "LevelScreenshot", typeof(SpriteRenderer));
         Add<Camera>();
         Add<LevelManager>();

@@ -131,14 +131,14 @@ public class MusicTests : EngineTest
         var st = Make<StrobeTint>(s => { s.tag = "TintChange"; s.endColor = Color.white; }, typeof(MeshRenderer));
         Make<MusicStrobe>(s => s.cm = cm);
         Step(8, D);
-        Assert.Equal(.21875f, cm.frameNumber);
+        Assert.Equal(.875f, cm.frameNumber);
         Assert.Equal(2, cm.currentBeat);
         Assert.Equal(1f, anim.anim.GetFloat("FrameSpeed"));
         Assert.False(lcr.l.enabled);
         Assert.True(mt.triggered);
         Assert.Equal(.5f, shuba.anim.GetFloat("Offset"), 3);
-        Assert.Equal(1 - .21875f / 4, Sat(st));
-        Assert.Equal(Color.Lerp(default, Color.white, .21875f / 4), Mat(st).GetColor("_MiveRelTint"));
+        Assert.Equal(1 - .875f / 4, Sat(st));
+        Assert.Equal(Color.Lerp(default, Color.white, .875f / 4), Mat(st).GetColor("_MiveRelTint"));
         Step(2, D);
         Assert.True(lcr.l.enabled);
     }
@@ -150,7 +150,7 @@ public class MusicTests : EngineTest
         var src = Obj("S", typeof(AudioSource)).GetComponent<AudioSource>();
         src.clip = Clip(30);
         src.Play();
-        src.time = 17;
+        src.time = 4.25f;
         mc.musicSource = src;
         var a = mc.cm;
         var b = Cm();

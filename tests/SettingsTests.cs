@@ -280,6 +280,7 @@ public class SettingsTests : EngineTest
         float Rate() => lim.part.emission.rateOverTime.constant;
         Step();
         Equal((80f, 1f), (terrain.detailObjectDistance, terrain.detailObjectDensity));
+        tq.SetDetailDist(2); Step(); Equal((20f, .25f), (terrain.detailObjectDistance, terrain.detailObjectDensity));
         Equal(0.75f, pq.emission.rateOverTimeMultiplier);
         All(sc.parts, p => Equal(6f, p.emission.rateOverTimeMultiplier));
         Equal(10f, Rate());
