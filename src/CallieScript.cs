@@ -170,7 +170,7 @@ public class CallieScript : MonoBehaviour
         {
             DeathSenseiScript deathSensei = GameObject.Instantiate(deathSenseiPrefab, Vector3.zero, Quaternion.identity, null).GetComponent<DeathSenseiScript>();
             if(Random.value < 0.5f)
-                deathSensei.Setup(groundPlane.transform.GetChild((int)(Random.Range((float)(0), (float)(groundPlane.transform.childCount - 1)))), 0f);
+                deathSensei.Setup(groundPlane.transform.GetChild(Random.Range(0, groundPlane.transform.childCount)), 0f);
             else
                 deathSensei.Setup(target1, 0.25f);
         }

@@ -143,8 +143,6 @@ public class DoodleLineScript : MonoBehaviour
 
     public void Awake()
     {
-        // Subscribed in both Awake and OnEnable, so while enabled ResetPlatform is in the list
-        // twice and runs twice per ResetCheckpoint.
         Observer.ResetCheckpoint += ResetPlatform;
     }
 
@@ -161,6 +159,8 @@ public class DoodleLineScript : MonoBehaviour
     public void OnEnable()
     {
         
+        // Awake has already added this handler, so it is taken off first.
+        Observer.ResetCheckpoint -= ResetPlatform;
         Observer.ResetCheckpoint += ResetPlatform;
 
     }

@@ -49,7 +49,6 @@ public class EnemyScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        // Awake and OnEnable both subscribe, so Hit can run twice per bounce.
         Observer.ItemCollision_Bounce += Hit;
     }
 
@@ -71,6 +70,8 @@ public class EnemyScript : MonoBehaviour
     public virtual void OnEnable()
     {
         
+        // Awake has already added this handler, so it is taken off first.
+        Observer.ItemCollision_Bounce -= Hit;
         Observer.ItemCollision_Bounce += Hit;
 
     }

@@ -107,6 +107,8 @@ public class FakeButtonScript : Poundable
     public virtual void OnEnable()
     {
         startPos = transform.position;
+        // Awake has already added this handler, so it is taken off first.
+        Observer.ResetCheckpoint -= Reset;
         Observer.ResetCheckpoint += Reset;
 
     }

@@ -30,7 +30,6 @@ public class FinalUpdateScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        // Awake and OnEnable both subscribe, so each sound can be started twice per event.
         Observer.ItemCollision_PlaySword += PlaySword;
         // The shuriken event plays the scythe source.
         Observer.ItemCollision_PlayShuriken += PlayScythe;
@@ -55,7 +54,10 @@ public class FinalUpdateScript : MonoBehaviour
     public virtual void OnEnable()
     {
         
+        // Awake has already added these handlers, so they are taken off first.
+        Observer.ItemCollision_PlaySword -= PlaySword;
         Observer.ItemCollision_PlaySword += PlaySword;
+        Observer.ItemCollision_PlayShuriken -= PlayScythe;
         Observer.ItemCollision_PlayShuriken += PlayScythe;
 
     }

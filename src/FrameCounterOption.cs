@@ -74,7 +74,10 @@ public class FrameCounterOption : MonoBehaviour
     {
         SetStrings();
         SetFramerateCounter();
+        // Awake has already added these handlers, so they are taken off first.
+        Observer.ChangeFramerateCounter -= SetFramerateCounter;
         Observer.ChangeFramerateCounter += SetFramerateCounter;
+        Observer.UpdateText -= SetStrings;
         Observer.UpdateText += SetStrings;
 
     }

@@ -72,7 +72,10 @@ public class FullScreenOption : MonoBehaviour
     {
         SetStrings();
         SetFullscreen();
+        // Awake has already added these handlers, so they are taken off first.
+        Observer.ToggleFullScreen -= SetFullscreen;
         Observer.ToggleFullScreen += SetFullscreen;
+        Observer.UpdateText -= SetStrings;
         Observer.UpdateText += SetStrings;
 
     }

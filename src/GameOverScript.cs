@@ -52,6 +52,8 @@ public class GameOverScript : MonoBehaviour
     public void OnEnable()
     {
         
+        // Awake has already added this handler, so it is taken off first.
+        Observer.PlayerDeath -= SetGameOver;
         Observer.PlayerDeath += SetGameOver;
 
     }

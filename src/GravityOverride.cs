@@ -21,8 +21,8 @@ public class GravityOverride : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        // A center overrides gravDir each frame, but GetGravDir overrides it again when
-        // gravDirTransform is set.
+        // A center overrides gravDir each frame; GetGravDir measures it again from the position it
+        // is given, and gravDirTransform overrides both.
         if(gravCenter != null)
         {
             gravDir = gravCenter.position - transform.position;
@@ -31,11 +31,14 @@ public class GravityOverride : MonoBehaviour
 
     public virtual Vector3 GetGravDir(Vector2 position)
     {
+        if(gravCenter != null)
+        {
+            gravDir = (Vector2)gravCenter.position - position;
+        }
         if(gravDirTransform != null)
         {
             gravDir = -gravDirTransform.up;
         }
-        // The position argument is unused; the same direction is returned for every point.
         Vector3 f = gravDir;
         if (reverse)
         {

@@ -262,7 +262,10 @@ public class HUDScript : MonoBehaviour
         HUD = this;
         HUD.stacheText = GameObject.FindGameObjectWithTag("Panel").GetComponent<StateEngine>().stacheText;
         instance = this;
+        // Awake has already added these handlers, so they are taken off first.
+        Observer.OnLoadNewScene -= StartLoad;
         Observer.OnLoadNewScene += StartLoad;
+        Observer.PlayerDeath -= ShrinkRestartCircle;
         Observer.PlayerDeath += ShrinkRestartCircle;
         if (GameObject.FindGameObjectWithTag("TouchButtonController") != null)
         {

@@ -20,9 +20,11 @@ public class ObjectTrailScript : MonoBehaviour
     {
         positions = new List<Vector3>();
         trailObjects = new List<Transform>();
+        // The container itself is skipped; only its children are trail objects.
         foreach (Transform t in trailObjectsEmpty.GetComponentsInChildren<Transform>(true))
         {
-            trailObjects.Add(t);
+            if (t != trailObjectsEmpty)
+                trailObjects.Add(t);
         }
 
         currentTime = interval;
@@ -58,7 +60,7 @@ public class ObjectTrailScript : MonoBehaviour
             {
                 MoustacheScript m;
                 // Needs at least as many trail objects as positions, each carrying a
-                // MoustacheScript. The list also includes trailObjectsEmpty itself.
+                // MoustacheScript.
                 m = trailObjects[i].GetComponent<MoustacheScript>();
 
                 m.transform.position = positions[i];

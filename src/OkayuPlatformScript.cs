@@ -54,11 +54,13 @@ public class OkayuPlatformScript : MonoBehaviour {
 			platform.SetActive(false);
 		
 			active = true;
-			StartCoroutine(DissolveBeginOut());
+			StartCoroutine("DissolveBeginOut");
 		}
 	}
 
 	public void ResetPlatform() {
+		// A reset before the dissolve ends stops it, so it cannot reset a later run.
+		StopCoroutine("DissolveBeginOut");
 		platform.SetActive(true);
 		platform.GetComponent<PlatformScript>().rend.material.SetInt("_IsLocked", 0);
 		// Parks the collider far off screen at (10000, 10000, 10000) until it is needed again.
@@ -112,8 +114,6 @@ public class OkayuPlatformScript : MonoBehaviour {
 	}
 
 	public void Awake() {
-		// Handlers are added in both Awake and OnEnable, so one enabled object can end up
-		// subscribed twice.
 		platform.GetComponent<PlatformScript>().getOkayuPlatform += Activate;
 		Observer.ResetCheckpoint += ResetPlatform;
 	}
@@ -124,6 +124,9 @@ public class OkayuPlatformScript : MonoBehaviour {
 	}
 
 	public void OnEnable() {
+		// Awake has already added these handlers, so they are taken off first.
+		platform.GetComponent<PlatformScript>().getOkayuPlatform -= Activate;
+		Observer.ResetCheckpoint -= ResetPlatform;
 		platform.GetComponent<PlatformScript>().getOkayuPlatform += Activate;
 		Observer.ResetCheckpoint += ResetPlatform;
 	}

@@ -8,9 +8,9 @@ public class ParallaxScript : MonoBehaviour {
 
 	// Use this for initialization
     public void Start() {
-		// Caches the camera position at start, so the layer offset is measured relative to where
-		// it began.
-		startPos = Camera.main.transform.position;
+		// Caches the layer's own position at start, so the camera offset is added to where it
+		// began.
+		startPos = transform.position;
 	}
 
     public void Update() {

@@ -115,8 +115,7 @@ public class PauseOption : MonoBehaviour {
     }
 
 	public void Awake() {
-        // Subscribed in both Awake and OnEnable, like the platform handler; requires
-        // TextSystem.instance to be set in an earlier Awake.
+        // Requires TextSystem.instance to be set in an earlier Awake.
         TextSystem.instance.changeLanguage += SetLabelText;
     }
 
@@ -125,6 +124,8 @@ public class PauseOption : MonoBehaviour {
     }
 
 	public void OnEnable() {
+        // Awake has already added this handler, so it is taken off first.
+        TextSystem.instance.changeLanguage -= SetLabelText;
         TextSystem.instance.changeLanguage += SetLabelText;
 	}
 

@@ -18,10 +18,10 @@ public class SwingScript : MonoBehaviour
     public void Update()
     {
         // The check comes before the step, so the swing can overshoot maxRot by one frame's step
-        // before reversing.
+        // before turning back toward the centre.
         if (Mathf.Abs(currentRot) > maxRot)
         {
-            currentSpeed *= -1;
+            currentSpeed = Mathf.Abs(currentSpeed) * -Mathf.Sign(currentRot);
         }
         currentRot += currentSpeed * Time.deltaTime;
         // This rotates relative to the current rotation, so currentRot has to track the total to

@@ -27,9 +27,9 @@ public class TarantulaSpawnerScript : MonoBehaviour
         // speed of 2 shortens it by 10.
         spawnInterval = 21 + ((100 - difficulty) / 3.5f) - (PlayerScript.player.GetComponent<Rigidbody2D>().velocity.x * 5);
 
-        // The timer is multiplied by difficulty/2 every frame, so above 2 it grows quickly and
-        // below 2 it decays. Random.Range with ints gives 0, 1 or 2.
-        nextSpawnTimer = nextSpawnTimer * difficulty / 2 + Time.deltaTime * Random.Range(0, 3);
+        // The timer grows by difficulty/2 per second on average. Random.Range with ints gives 0, 1
+        // or 2.
+        nextSpawnTimer = nextSpawnTimer + difficulty / 2 * Time.deltaTime * Random.Range(0, 3);
         if (nextSpawnTimer > spawnInterval)
         {
             nextSpawnTimer = 0;

@@ -6,8 +6,7 @@ public class Tools {
     private static extern string IsWebBrowser();
 
 	public static Vector2 FlattenV2(Vector2 v2) {
-		// The result goes into a Vector2, so the zero y is dropped and the output is just (x, 0).
-		return new Vector3(v2.x, 0, v2.y);
+		return V3toV2(new Vector3(v2.x, 0, v2.y));
 	}
 
 	public static Vector2 FlattenV2(Vector2 v2, Plane p) {
@@ -61,8 +60,7 @@ public class Tools {
         return Mathf.LerpAngle(source, target, 1 - Mathf.Pow(smoothing, dt));
     }
     public static Quaternion SDamp(Quaternion source, Quaternion target, float smoothing, float dt) {
-        // Uses Time.deltaTime*3 regardless of smoothing and dt.
-        return Quaternion.Slerp(source, target, Time.deltaTime * 3);
+        return Quaternion.Slerp(source, target, 1 - Mathf.Pow(smoothing, dt));
     }
 
     public static Vector3 SDamp(Vector3 source, Vector3 target, float smoothing, float dt) {

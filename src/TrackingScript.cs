@@ -26,6 +26,11 @@ public class TrackingScript : MonoBehaviour {
 
     // Update is called once per frame
     public void Update() {
+        if(destroyIfTargetNull && target == null) {
+            Destroy(gameObject);
+            return;
+        }
+
         Vector3 targetRelPos = target.position - transform.position;
 
         if(destroyIfTargetNull) {

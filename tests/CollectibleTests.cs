@@ -73,16 +73,17 @@ public class CollectibleTests : EngineTest
     {
         Add<MainScript>();
         var trail = Add<ObjectTrailScript>();
-        GameObject root = Stache(Obj("Trail"));
-        for (int i = 0; i < 8; i++) Stache(Child(root, "T" + i));
+        GameObject root = Obj("Trail");
+        for (int i = 0; i < 9; i++) Stache(Child(root, "T" + i));
         (trail.trailObjectsEmpty, trail.interval) = (root.transform, 2);
         for (int k = 1; k <= 23; k++)
         {
             if (k == 4) Player();
             trail.transform.position = new Vector3(k, 0, 0);
             Step(1, 0.02f);
-            if (k == 3) Assert.Equal(Vector3.zero, root.transform.position);
+            if (k == 3) Assert.Equal(Vector3.zero, root.transform.GetChild(0).position);
         }
+        Assert.Equal(Vector3.zero, root.transform.position);
         Assert.Equal(new float[] { 23, 21, 19, 17, 15, 13, 11, 9, 7 }, trail.trailObjects.Select(t => t.position.x));
     }
 

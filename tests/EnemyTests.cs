@@ -65,8 +65,9 @@ public class EnemyTests : EngineTest
 	[Fact] public void HitRunsOnBounceUntilDestroyed()
 	{
 		var e = Add<EnemyScript>(); int n = 0; e.methods.AddListener(() => n++);
-		Observer.ItemCollision_Bounce(); True(n > 0); True(e.hit);
+		Observer.ItemCollision_Bounce(); Equal(1, n); True(e.hit);
 		Step(); False(e.hit);
+		e.enabled = false; Observer.ItemCollision_Bounce(); e.enabled = true; Equal(1, n);
 		Object.Destroy(e.gameObject); Step(); int k = n;
 		Observer.ItemCollision_Bounce(); Equal(k, n);
 	}
@@ -127,7 +128,7 @@ public class EnemyTests : EngineTest
 	[Fact] public void E3_SpawnsByDifficultyTimeAliveAndSpeedTarantulasFallAndKill()
 	{
 		var gm = GM(30); var p = Still(0, -100); var s = Spawner();
-		Step(10);
+		Step(60); Equal(0, N<TarantulaScript>()); Until(() => N<TarantulaScript>() > 0);
 		var ts = Object.FindObjectsOfType<TarantulaScript>();
 		NotEmpty(ts); Equal(30 - gm.aliveTimer / 30, s.difficulty, 3);
 		foreach (var t in ts) { InRange(t.transform.localScale.x, .75f, 1.25f); Equal(t.transform.localScale, t.tarantulaSprite.transform.localScale); }
@@ -241,5 +242,7 @@ public class EnemyTests : EngineTest
 		Near(new Vector3(0.6f, 0.8f) / 60, g.transform.position); Equal(53.13f, g.transform.eulerAngles.z, 1); True(tr.speed > 1);
 		tr.maxDist = 1; float s = tr.speed; Step(); True(tr.speed < s);
 		tr.maxDist = 10; Until(() => root == null);
+		var lone = Obj("Lone").AddComponent<TrackingScript>(); lone.target = lone.distTarget = At("G", 5, 5); lone.destroyIfTargetNull = true;
+		Step(); Object.Destroy(lone.target.gameObject); Step(2); True(lone == null);
 	}
 }

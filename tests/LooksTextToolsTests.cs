@@ -57,7 +57,7 @@ public class LooksTextToolsTests : EngineTest
         var main = Obj("Main", typeof(Camera));
         main.tag = "MainCamera";
         var par = Add<ParallaxScript>();
-        par.parallaxFactor = .5f;
+        (par.parallaxFactor, par.transform.position) = (.5f, new Vector3(10, 0));
         var orth = Add<OrthCamTracker>();
         (orth.player, orth.dampMod) = (p.transform, 1);
         var pc = Cam();
@@ -81,11 +81,11 @@ public class LooksTextToolsTests : EngineTest
 
         main.transform.position = new Vector3(4, 2);
         Step();
-        Near(new Vector3(2, 1), par.transform.position);
+        Near(new Vector3(12, 1), par.transform.position);
         Observer.SetPause();
         main.transform.position = new Vector3(8, 8);
         Step();
-        Near(new Vector3(2, 1), par.transform.position);
+        Near(new Vector3(12, 1), par.transform.position);
 
         pc.OnRenderImage(RT(), RT());
         Material m = pc.effectMaterial;
@@ -275,8 +275,7 @@ public class LooksTextToolsTests : EngineTest
         Near(new Vector2(1, 3), Tools.V3toV2(v));
         Near(new Vector3(1, 0, 2), Tools.V2toV3(new Vector2(1, 2)));
         Assert.Equal(3f, Tools.ConvertForDamp(.25f));
-        Step(1, .1f);
-        float r = 27 * Mathf.Deg2Rad;
+        float r = 90 * (1 - Mathf.Pow(.1f, .1f)) * Mathf.Deg2Rad;
         Near(new Vector3(Mathf.Cos(r), Mathf.Sin(r)), Tools.SDamp(Vector3.right, Vector3.up, .1f, .1f));
     }
 }

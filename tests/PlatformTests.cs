@@ -92,6 +92,9 @@ public class PlatformTests : EngineTest
         Equal(new Vector2(0, 6), bs.rb.velocity); Equal(0, p.junetteJumps);
         False(p.doubleJumping); Equal(0.1f, bs.springiness); p.fallTime = 0.5f; bs.Bounce();
         True(p.doubleJumping); bs.KillPlatform(); Step(); True(part == null);
+        var w = Obj("W", typeof(Rigidbody2D)).AddComponent<BouncyScript>(); w.rb = w.GetComponent<Rigidbody2D>(); w.target = Obj("wt");
+        (w.spring, w.angleMax, w.angleSpringiness) = (true, -1, .25f); w.transform.rotation = Quaternion.Euler(0, 0, 10);
+        w.target.transform.rotation = Quaternion.Euler(0, 0, 350); Step(); Near(w.transform.eulerAngles.z, 5);
         var hs = Add<FollowTransformScript>(); hs.damp = true;
         var fg = Obj("F", typeof(Rigidbody2D), typeof(PolygonCollider2D), typeof(BoxCollider2D));
         fg.transform.position = V(3, 4, 2); var rb = fg.GetComponent<Rigidbody2D>(); rb.gravityScale = 0;
@@ -128,6 +131,7 @@ public class PlatformTests : EngineTest
         Equal(1, ok.quadMat.GetFloat("_CutOff")); True(St("Idle"));
         Obj("O").tag = "Okayu"; Land(pl); Step(50, 0.05f); True(ok.active); Step(12, 0.05f); False(ok.active);
         Land(pl); Observer.ResetCheckpoint(); False(ok.active); True(plat.activeSelf);
+        Land(pl); Step(20, 0.05f); Observer.ResetCheckpoint(); Land(pl); Step(50, 0.05f); True(ok.active); False(St("BeginOut"));
     }
 
     [Fact]
@@ -179,13 +183,13 @@ public class PlatformTests : EngineTest
         src.clip = Clip(1); var s = ir.AddComponent<IrysGravSwitchScript>(); s.anim = ir.GetComponent<Animator>();
         s.minSpeed = 1; s.maxSpeed = 3; s.speed = 0.5f;
         var go = Add<GravityOverride>(); go.gravDir = new Vector2(1, 0); Step();
-        Vector3 G() => go.GetGravDir(Vector2.zero);
+        Vector3 G() => go.GetGravDir(Vector2.up);
         Equal(2, s.anim.GetFloat("Speed")); s.Activate(); True(s.anim.GetBool("Active")); s.Deactivate();
         False(s.anim.GetBool("Active")); s.PlaySound(); True(src.isPlaying);
         Equal(V(1, 0), G()); go.reverse = true;
         Equal(V(-1, 0), G()); go.reverse = false; go.transform.position = V(0, 1);
         go.gravCenter = Obj("c").transform; go.gravCenter.position = V(0, 5); Step();
-        Equal(V(0, 4), G()); go.gravDirTransform = Obj("d").transform;
+        Equal(V(0, 4), G()); Equal(V(0, -4), go.GetGravDir(new Vector2(0, 9))); go.gravDirTransform = Obj("d").transform;
         go.gravDirTransform.rotation = Quaternion.Euler(0, 0, 90); True(V(1, 0) == G());
     }
 }
