@@ -6,7 +6,7 @@ public class PolygonTerrainColliderScript : MonoBehaviour
     public bool resetTerrain;
     public int size;
     /// <summary>
-    /// Only the field declarations are shown for this collider component.
+    /// This component only holds the collider's settings.
     /// </summary>
     public int accuracy;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class StrobeMatScript : MonoBehaviour
 {
     /// <summary>
-    /// No shown code reads this flag.
+    /// No script reads this flag.
     /// </summary>
     public bool offBeat;
     // Start is called before the first frame update

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TextureScroll : MonoBehaviour
 {
     /// <summary>
-    /// No shown code in this class uses these fields.
+    /// Nothing in this class uses these fields.
     /// </summary>
     public Renderer rend;
     public Material mat;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TitleScript : MonoBehaviour
 {
     /// <summary>
-    /// The static field is never assigned in the shown code.
+    /// Nothing assigns this static field, so it stays null.
     /// </summary>
     public static TitleScript titleScript;
     public Transform camPos, camLook;
