@@ -27,12 +27,12 @@ public class FramerateScript : MonoBehaviour
         {
             lastFramerates.RemoveAt(0);
         }
-        float f = 0;
-        foreach (float fl in lastFramerates)
+        float sum = 0;
+        foreach (float framerate in lastFramerates)
         {
-            f += fl;
+            sum += framerate;
         }
-        text.text = "FPS:" + Mathf.RoundToInt(f / lastFramerates.Count);
+        text.text = "FPS:" + Mathf.RoundToInt(sum / lastFramerates.Count);
     }
 
     public void Awake()

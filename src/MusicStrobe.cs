@@ -29,27 +29,27 @@ public class MusicStrobe : MonoBehaviour
     {
         // Searches by tag every frame, and each object must carry a StrobeTint. Setting the
         // material creates an instance per renderer.
-        foreach (GameObject gleenblorp in GameObject.FindGameObjectsWithTag("TintChange"))
+        foreach (GameObject tintedObject in GameObject.FindGameObjectsWithTag("TintChange"))
         {
-            StrobeTint scu = gleenblorp.GetComponent<StrobeTint>();
-            scu.GetComponent<Renderer>().material.SetColor("_MiveRelTint", Color.Lerp(scu.startColor, scu.endColor, cm.frameNumber/cm.numFrames));
+            StrobeTint tint = tintedObject.GetComponent<StrobeTint>();
+            tint.GetComponent<Renderer>().material.SetColor("_MiveRelTint", Color.Lerp(tint.startColor, tint.endColor, cm.frameNumber/cm.numFrames));
             // Saturation falls from 1 to 0 across the cycle. For example, frame 2 of 4 gives 0.5.
-            scu.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / cm.numFrames);
+            tint.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / cm.numFrames);
 
             // When the cycle speed is zero or less, dividing by numFrames - 1 lets the final frame
             // reach full desaturation.
             if (CycleManager.frameSpeed <= 0)
-                scu.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / (cm.numFrames - 1));
+                tint.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / (cm.numFrames - 1));
         }
 
         //changes saturation with solid to gradient
-        foreach (GameObject gleenblorp in GameObject.FindGameObjectsWithTag("MoustacheColor"))
+        foreach (GameObject tintedObject in GameObject.FindGameObjectsWithTag("MoustacheColor"))
         {
-            StrobeTint scu = gleenblorp.GetComponent<StrobeTint>();
-            scu.GetComponent<Renderer>().material.SetColor("_MiveRelTint", Color.Lerp(scu.startColor, scu.endColor, cm.frameNumber / cm.numFrames));
+            StrobeTint tint = tintedObject.GetComponent<StrobeTint>();
+            tint.GetComponent<Renderer>().material.SetColor("_MiveRelTint", Color.Lerp(tint.startColor, tint.endColor, cm.frameNumber / cm.numFrames));
             // Disabled tints still change colour but keep their saturation.
-            if (scu.enabled)
-                scu.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / cm.numFrames);
+            if (tint.enabled)
+                tint.GetComponent<Renderer>().material.SetFloat("_MiveRelSaturation", 1 - cm.frameNumber / cm.numFrames);
         }
     }
 

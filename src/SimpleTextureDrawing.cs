@@ -32,20 +32,19 @@ public class SimpleTextureDrawing : MonoBehaviour
         //Create the Material if missing and collect the textures to change
         if (aMaterial == null)
             aMaterial = new Material(Shader.Find ("Particles/Additive"));
-        // Collects every loaded RenderTexture, including ones not referenced by this object; this
-        // local hides the field until it is copied below.
-        RenderTexture[] aTextures = Resources.FindObjectsOfTypeAll<RenderTexture> ();
+        // Collects every loaded RenderTexture, including ones not referenced by this object.
+        RenderTexture[] loadedTextures = Resources.FindObjectsOfTypeAll<RenderTexture> ();
         //Clear the textures; Make every texel black
-        this.aTextures = new RenderTexture[aTextures.Length];
+        aTextures = new RenderTexture[loadedTextures.Length];
         int aIndex = 0;
-        foreach (RenderTexture renderTexture in aTextures)
+        foreach (RenderTexture renderTexture in loadedTextures)
         {
             //Save them to their own names
             renderTexture.wrapMode = TextureWrapMode.Repeat;
             // The name joins width and height with no separator, so a 256 by 256 texture becomes
             // "Texture_0256256" and different sizes can share a name.
             renderTexture.name = "Texture_0" + renderTexture.width.ToString() + renderTexture.height.ToString ();
-            this.aTextures [aIndex] = renderTexture;
+            aTextures [aIndex] = renderTexture;
             //Clear
             RenderTexture tempRT = RenderTexture.active;
             // GL.Clear acts on the active target, so the texture is made active and the previous
@@ -56,7 +55,7 @@ public class SimpleTextureDrawing : MonoBehaviour
             aIndex++;
         }
         //Draws a saw-tooth line once for every texture
-        foreach (RenderTexture renderTexture in aTextures)
+        foreach (RenderTexture renderTexture in loadedTextures)
         {
             //Draw the line
             RenderTexture tempRT = RenderTexture.active;
@@ -73,21 +72,20 @@ public class SimpleTextureDrawing : MonoBehaviour
                 // the width.
                 for (float i = 0.0f; i < renderTexture.width; i += 1.0f)
                 {
-                    float xn = i / (float)renderTexture.width;
-                    float xni = i;
-                    float xni3 = (i + 1.0f);
+                    float xn = i / renderTexture.width;
+                    float nextX = i + 1.0f;
                     // For xn under 0.25 or from 0.75 up, each segment rises from the top edge to
                     // the bottom edge; between them it falls from the bottom edge to the top edge.
                     if (xn - (int)xn < 0.25f)
-                        GL.Vertex3((float)xni, 0f, 0f);
+                        GL.Vertex3(i, 0f, 0f);
                     else if (xn - (int)xn < 0.75f)
-                        GL.Vertex3((float)xni, (float)renderTexture.height, 0f);
+                        GL.Vertex3(i, renderTexture.height, 0f);
                     else
-                        GL.Vertex3((float)xni, 0f, 0f);
+                        GL.Vertex3(i, 0f, 0f);
                     if (xn - (int)xn < 0.25f || xn - (int)xn >= 0.75f)
-                        GL.Vertex3((float)xni3, (float)renderTexture.height, 0f);
+                        GL.Vertex3(nextX, renderTexture.height, 0f);
                     else
-                        GL.Vertex3((float)xni3, 0f, 0f);
+                        GL.Vertex3(nextX, 0f, 0f);
                 }
                 GL.End();
             }
