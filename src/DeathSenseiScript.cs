@@ -33,8 +33,8 @@ public class DeathSenseiScript : MonoBehaviour
             case 0:
                 if(enScript.enState != EnemyState.Dead)
                 {
-                    GameObject godPlayer = GameObject.FindObjectOfType<PlayerScript>().gameObject;
-                    Vector3 targetPos = godPlayer.transform.position;
+                    GameObject player = GameObject.FindObjectOfType<PlayerScript>().gameObject;
+                    Vector3 targetPos = player.transform.position;
                     dirToPlayer = (targetPos - startPoint.position).normalized;
                     startTime -= Time.deltaTime;
                     if (startTime <= 0)
@@ -59,7 +59,7 @@ public class DeathSenseiScript : MonoBehaviour
                         acc = 10.0f;
                         // The launch is capped at 4 units per second.
                         rb.velocity = dirToPlayer * Mathf.Min(startLaunch, maxSpeed);
-                        dirToPlayer = (godPlayer.transform.position - transform.position).normalized;
+                        dirToPlayer = (player.transform.position - transform.position).normalized;
                         currentState = 1;
                     }
                 }
@@ -107,8 +107,8 @@ public class DeathSenseiScript : MonoBehaviour
     {
         currentState = 0;
         startAcc = delay;
-        GameObject godPlayer = GameObject.FindObjectOfType<PlayerScript>().gameObject;
-        Vector3 targetPos = godPlayer.transform.position;
+        GameObject player = GameObject.FindObjectOfType<PlayerScript>().gameObject;
+        Vector3 targetPos = player.transform.position;
         transform.position = _startPoint.position;
         startPoint = _startPoint;
         // delay and startTime both start at the given delay; a delay of 0 fires on the first

@@ -61,32 +61,32 @@ public class HosoinuScript : MonoBehaviour
     }
     public void CollisionStuff2D(Collision2D collision)
     {
-        Rigidbody2D newRb = collision.rigidbody;
+        Rigidbody2D otherRb = collision.rigidbody;
         // Only reacts to a body that carries a PlayerScript and is not targetRb; contacts without a
         // body are passed over.
-        if (newRb != null && newRb.GetComponent<PlayerScript>() && (targetRb == null || newRb != targetRb))
+        if (otherRb != null && otherRb.GetComponent<PlayerScript>() && (targetRb == null || otherRb != targetRb))
         {
             //play sound
             PlaySound();
             //turn around
             speed *= -1f;
             //apply force
-            Vector2 normalizedVector = collision.GetContact(0).normal.normalized;
+            Vector2 impulse = collision.GetContact(0).normal.normalized;
             // A hit counts as a landing on top when the body is not rising (vy ≤ 0.01) and the
             // contact normal points nearly straight up (y ≥ 0.9).
-            if (newRb.velocity.y <= 0.01f && collision.GetContact(0).normal.normalized.y >= 0.9f)
+            if (otherRb.velocity.y <= 0.01f && collision.GetContact(0).normal.normalized.y >= 0.9f)
             {
                 // Vertical speed is cleared so the bounce does not depend on fall speed. With jump
                 // 20, the impulse y is 0.6 × 20 = 12.
-                normalizedVector.y = .6f;
-                newRb.velocity = new Vector2(newRb.velocity.x, 0f);
-                normalizedVector *= jump;
+                impulse.y = .6f;
+                otherRb.velocity = new Vector2(otherRb.velocity.x, 0f);
+                impulse *= jump;
             }
             else
             {
-                normalizedVector *= grav;
+                impulse *= grav;
             }
-            newRb.AddForce(normalizedVector, ForceMode2D.Impulse);
+            otherRb.AddForce(impulse, ForceMode2D.Impulse);
             // dir 0 picks a random side. Any other value flips it.
             dir = dir == 0 ? (Random.value >= .5f ? 1 : -1) : dir * -1;
         }

@@ -18,15 +18,15 @@ public class MoguCloudScript : MonoBehaviour
 
     public void Update()
     {
-        Vector3 v = target.transform.position - transform.position;
-        Vector3 v2 = end.transform.position - transform.position;
+        Vector3 toTarget = target.position - transform.position;
+        Vector3 toEnd = end.position - transform.position;
 
-        transform.position += v.normalized * speed * Time.deltaTime;
+        transform.position += toTarget.normalized * speed * Time.deltaTime;
 
         // The angle test means the cloud has passed the target relative to end, which keeps it
         // from being destroyed before it arrives.
-        if (Vector2.Distance(transform.position, end.transform.position) <= Vector2.Distance(transform.position, target.transform.position) &&
-            (Vector2.SignedAngle(v, v2) >= 90 || Vector2.SignedAngle(v, v2) <= -90))
+        if (Vector2.Distance(transform.position, end.position) <= Vector2.Distance(transform.position, target.position) &&
+            (Vector2.SignedAngle(toTarget, toEnd) >= 90 || Vector2.SignedAngle(toTarget, toEnd) <= -90))
             Destroy(gameObject);
     }
 

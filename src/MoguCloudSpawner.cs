@@ -27,25 +27,25 @@ public class MoguCloudSpawner : MonoBehaviour
     {
         lastPlatform += Time.deltaTime;
 
-        Vector3 v1;
-        Vector3 v2 = new Vector3(20, 20, 0);
-        Vector3 v3 = new Vector3(-20, -20, 0);
+        Vector3 offset;
+        Vector3 upperCorner = new Vector3(20, 20, 0);
+        Vector3 lowerCorner = new Vector3(-20, -20, 0);
 
         if (lastPlatform > interval)
         {
-            v1 = (new Vector3(UnityEngine.Random.Range(v2.x, v3.x), UnityEngine.Random.Range(v2.y, v3.y), 0));
+            offset = new Vector3(UnityEngine.Random.Range(upperCorner.x, lowerCorner.x), UnityEngine.Random.Range(upperCorner.y, lowerCorner.y), 0);
 
             // Rerolls until the point lies outside the central square. The odds of landing inside
             // are a quarter, so the loop finishes quickly.
-            while (v1.x < 10 && v1.x > -10 && v1.y < 10 && v1.y > -10)
-                v1 = (new Vector3(UnityEngine.Random.Range(v2.x, v3.x), UnityEngine.Random.Range(v2.y, v3.y), 0));
+            while (offset.x < 10 && offset.x > -10 && offset.y < 10 && offset.y > -10)
+                offset = new Vector3(UnityEngine.Random.Range(upperCorner.x, lowerCorner.x), UnityEngine.Random.Range(upperCorner.y, lowerCorner.y), 0);
 
-            GameObject g = Instantiate(moguCloudPrefab, transform.position + v1, Quaternion.identity);
+            GameObject cloud = Instantiate(moguCloudPrefab, transform.position + offset, Quaternion.identity);
 
-            MoguCloudScript mcs = g.GetComponent<MoguCloudScript>();
-            mcs.target = transform;
-            mcs.end = end;
-            mcs.speed = speed;
+            MoguCloudScript cloudScript = cloud.GetComponent<MoguCloudScript>();
+            cloudScript.target = transform;
+            cloudScript.end = end;
+            cloudScript.speed = speed;
 
             // Resets the timer to zero, so time past the interval is lost and spawns drift
             // slightly later than a strict interval.

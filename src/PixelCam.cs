@@ -23,10 +23,10 @@ public class PixelCam : MonoBehaviour {
 			effectMaterial.SetFloat("_RowsOff", rows);
 		}
 		else if (PlayerScript.player != null && CamScript.camScript.transform.rotation.eulerAngles.z == 0) {
-			SpriteRenderer effectSpriteRenderer = PlayerScript.player.GetComponent<SpriteRenderer>();
-			effectMaterial.SetTextureOffset("_PlayerDepthTex", new Vector2(effectSpriteRenderer.transform.position.x, effectSpriteRenderer.transform.position.y));
-			effectMaterial.SetTextureOffset("_PlayerTex", new Vector2(effectSpriteRenderer.sprite.textureRect.x, effectSpriteRenderer.sprite.textureRect.y));
-			effectMaterial.SetTextureScale("_PlayerTex", new Vector2(effectSpriteRenderer.sprite.textureRect.width, effectSpriteRenderer.sprite.textureRect.height));
+			SpriteRenderer playerSprite = PlayerScript.player.GetComponent<SpriteRenderer>();
+			effectMaterial.SetTextureOffset("_PlayerDepthTex", new Vector2(playerSprite.transform.position.x, playerSprite.transform.position.y));
+			effectMaterial.SetTextureOffset("_PlayerTex", new Vector2(playerSprite.sprite.textureRect.x, playerSprite.sprite.textureRect.y));
+			effectMaterial.SetTextureScale("_PlayerTex", new Vector2(playerSprite.sprite.textureRect.width, playerSprite.sprite.textureRect.height));
 
 			effectMaterial.SetFloat("_Rows", rows);
 			// _RowsOff is scaled by the pause background alpha; for example, 64 rows at alpha 0.5

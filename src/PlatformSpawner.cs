@@ -24,13 +24,13 @@ public class PlatformSpawner : MonoBehaviour {
         // A dir of -1 spawns platforms 10 units to the left and puts them at the head of the list.
         if (dir == -1) {
             if (nextSpawn <= 0) {
-                GameObject platformCreate = Instantiate(platformPrefab);
-                platformCreate.transform.parent = transform;
-                platformCreate.transform.position = transform.position - Vector3.right * 10;
+                GameObject newPlatform = Instantiate(platformPrefab);
+                newPlatform.transform.parent = transform;
+                newPlatform.transform.position = transform.position - Vector3.right * 10;
 
                 nextSpawn = timeInterval;
 
-                platforms.Insert(0, platformCreate);
+                platforms.Insert(0, newPlatform);
             }
             else {
                 nextSpawn -= Time.deltaTime;
@@ -52,7 +52,7 @@ public class PlatformSpawner : MonoBehaviour {
             else if (dir == 1) {
                 platform.transform.position = Vector3.MoveTowards(
                     platform.transform.position,
-                    targetObject.position + Vector3.right * maxDist * (Mathf.RoundToInt(i / 2) + 1) * (i % 2 == 1 ? 1 : -1),
+                    targetObject.position + Vector3.right * maxDist * (i / 2 + 1) * (i % 2 == 1 ? 1 : -1),
                     speed * Time.deltaTime
                 );
             }

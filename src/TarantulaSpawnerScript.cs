@@ -29,7 +29,7 @@ public class TarantulaSpawnerScript : MonoBehaviour
 
         // The timer grows by difficulty/2 per second on average. Random.Range with ints gives 0, 1
         // or 2.
-        nextSpawnTimer = nextSpawnTimer + difficulty / 2 * Time.deltaTime * Random.Range(0, 3);
+        nextSpawnTimer += difficulty / 2 * Time.deltaTime * Random.Range(0, 3);
         if (nextSpawnTimer > spawnInterval)
         {
             nextSpawnTimer = 0;
@@ -38,10 +38,10 @@ public class TarantulaSpawnerScript : MonoBehaviour
     }
     public void SpawnNew()
     {
-        GameObject g = Instantiate(tarantulaPrefab, transform.position + new Vector3(Random.Range(-2f, 2f), Random.Range(-0.5f, 0.5f), 0), Quaternion.identity);
-        g.transform.localScale *= Random.Range(0.75f, 1.25f);
+        GameObject tarantula = Instantiate(tarantulaPrefab, transform.position + new Vector3(Random.Range(-2f, 2f), Random.Range(-0.5f, 0.5f), 0), Quaternion.identity);
+        tarantula.transform.localScale *= Random.Range(0.75f, 1.25f);
         // The sprite copies the random scale and the rotation of the root.
-        g.GetComponent<TarantulaScript>().tarantulaSprite.transform.localScale = g.transform.localScale;
-        g.GetComponent<TarantulaScript>().tarantulaSprite.transform.localRotation = g.transform.localRotation;
+        tarantula.GetComponent<TarantulaScript>().tarantulaSprite.transform.localScale = tarantula.transform.localScale;
+        tarantula.GetComponent<TarantulaScript>().tarantulaSprite.transform.localRotation = tarantula.transform.localRotation;
     }
 }
