@@ -68,7 +68,7 @@ public class CallieScript : MonoBehaviour
                             // time.
                             if (enScript.enState == EnemyState.Attacking && anim.GetFloat("walkTime") >= nextAttack)
                             {
-                                float i1 = 0.0f;
+                                float extraDelay = 0.0f;
                                 // Random.Range with ints excludes the upper bound, so the result
                                 // is 0 to 3; 0 takes the default branch.
                                 switch (Random.Range(0, 4))
@@ -77,7 +77,7 @@ public class CallieScript : MonoBehaviour
                                         // Max of one roll and the min of two others leans toward
                                         // higher values in 0 to 15; the result only lengthens the
                                         // delay to the next attack.
-                                        i1 = Mathf.Max(Random.Range(0, 16), Mathf.Min(Random.Range(0, 16), Random.Range(0, 16)));
+                                        extraDelay = Mathf.Max(Random.Range(0, 16), Mathf.Min(Random.Range(0, 16), Random.Range(0, 16)));
                                         SpawnDeathSenseis(6);
                                         anim.speed = 2.0f;
                                         break;
@@ -86,7 +86,7 @@ public class CallieScript : MonoBehaviour
                                         // otherwise 4 to 11.
                                         SpawnDeathSenseis(((ProgressScript.activeScript.joy == JoyState.Bad || ProgressScript.activeScript.joy == JoyState.Worst) ? (Random.value < 0.5f ? 2 : 1) : Random.Range(4, 12)));
                                         anim.speed = 4.0f;
-                                        i1 = 4.0f;
+                                        extraDelay = 4.0f;
                                         break;
                                     case 2:
                                         SpawnDeathSenseis(((ProgressScript.activeScript.joy == JoyState.Bad || ProgressScript.activeScript.joy == JoyState.Worst) ? (Random.value < 0.5f ? 1 : 2) : Random.Range(8, 16)));
@@ -100,8 +100,8 @@ public class CallieScript : MonoBehaviour
                                         break;
                                 }
                                 // Next attack is 4 (Worst) or 8 walkTime units away plus half of
-                                // i1; with i1 = 4 that is 10 units at normal joy.
-                                nextAttack = anim.GetFloat("walkTime") + ((ProgressScript.activeScript.joy == JoyState.Worst) ? 4.0f : 8.0f) + (i1 / 2.0f);
+                                // extraDelay; with extraDelay = 4 that is 10 units at normal joy.
+                                nextAttack = anim.GetFloat("walkTime") + ((ProgressScript.activeScript.joy == JoyState.Worst) ? 4.0f : 8.0f) + (extraDelay / 2.0f);
                                 currentState = CalliState.Walking;
                                 currentTarget = target1;
                                 PlayGuh();
@@ -158,15 +158,15 @@ public class CallieScript : MonoBehaviour
     public void PlayGuh()
     {
         // Float range cast to int gives 0 to Count-1; guhs must not be empty.
-        aSource.clip = guhs[(int)Random.Range(0.0f, (float)(guhs.Count))];
+        aSource.clip = guhs[(int)Random.Range(0.0f, guhs.Count)];
         aSource.pitch = 1 + Random.Range(-CharacterPack.activePack.soundPitchMod, CharacterPack.activePack.soundPitchMod);
         aSource.Play();
     }
     //SpawnDeathSenseis
-    public void SpawnDeathSenseis(int num)
+    public void SpawnDeathSenseis(int count)
     {
         // A negative count spawns nothing.
-        for(int i = 0; i < Mathf.Max(0, num); i++)
+        for(int i = 0; i < Mathf.Max(0, count); i++)
         {
             DeathSenseiScript deathSensei = GameObject.Instantiate(deathSenseiPrefab, Vector3.zero, Quaternion.identity, null).GetComponent<DeathSenseiScript>();
             if(Random.value < 0.5f)

@@ -121,36 +121,35 @@ public class MainScript : MonoBehaviour
 
         // Counts entries equal to the spawn point, then removes that many matching entries one at
         // a time, because List.Remove drops only the first match.
-        int f = 0;
+        int spawnPointCount = 0;
         foreach (Vector3 v in MainScript.main.moustachePositions)
         {
             if (v == spawnPoint)
-                f++;
+                spawnPointCount++;
         }
 
-        for (int i = 0; i < f; i++)
+        for (int i = 0; i < spawnPointCount; i++)
             MainScript.main.moustachePositions.Remove(new Vector3(MainScript.spawnPoint.x, MainScript.spawnPoint.y, 0));
 
     }
 
     /// <summary>
-    /// Does nothing if v3 is already recorded as collected, so a collected pickup is not recreated.
+    /// Does nothing if position is already recorded as collected, so a collected pickup is not recreated.
     /// </summary>
-    public void AddMoustache(Vector3 v3)
+    public void AddMoustache(Vector3 position)
     {
         foreach (Vector3 v in moustachePositions)
         {
-            if (v == v3)
+            if (v == position)
                 return;
         }
 
-        GameObject g = Instantiate(moustachePrefab);
-        g.transform.position = v3;
-        MoustacheScript m = g.GetComponent<MoustacheScript>();
+        GameObject moustache = Instantiate(moustachePrefab);
+        moustache.transform.position = position;
 
-        g.SetActive(true);
+        moustache.SetActive(true);
 
-        moustaches.Add(g);
+        moustaches.Add(moustache);
     }
 
     public void ResetLevel()
@@ -298,19 +297,19 @@ public class MainScript : MonoBehaviour
     }
     #endregion
 
-    public static void SetQuality(int i)
+    public static void SetQuality(int level)
     {
-        QualitySettings.SetQualityLevel(i, true);
+        QualitySettings.SetQualityLevel(level, true);
         // Stores the level Unity actually applied, rather than the requested index.
         PlayerPrefs.SetInt("GraphicsQuality", QualitySettings.GetQualityLevel());
     }
 
     public static void ToggleFramerateCounter() => ToggleFramerateCounter(!framerateCounter);
 
-    public static void ToggleFramerateCounter(bool b)
+    public static void ToggleFramerateCounter(bool visible)
     {
-        FramerateScript.framerateScript.SetActive(b);
-        framerateCounter = b;
+        FramerateScript.framerateScript.SetActive(visible);
+        framerateCounter = visible;
     }
 
     public void Awake()
