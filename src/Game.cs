@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public static class Game
 {
-    public static void AdjustVolume(AudioSource a)
+    public static void AdjustVolume(AudioSource source)
     {
-        a.volume = MasterVolumeSlider.vol * EffectsVolumeSlider.vol;
+        source.volume = MasterVolumeSlider.vol * EffectsVolumeSlider.vol;
     }
 }

@@ -39,12 +39,12 @@ public class GravityOverride : MonoBehaviour
         {
             gravDir = -gravDirTransform.up;
         }
-        Vector3 f = gravDir;
+        Vector3 direction = gravDir;
         if (reverse)
         {
-            return -f;
+            return -direction;
         }
-        return f;
+        return direction;
     }
 
     public virtual void Awake()

@@ -12,19 +12,19 @@ public class LanguageOption : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        int x = 0;
+        int index = 0;
         languages = new Dictionary<int, Language>();
         languageIndexes = new Dictionary<Language, int>();
         List<string> langStrings = new List<string>();
 
         // Enum values get consecutive indexes in declaration order. The two dictionaries map index
         // to language and back.
-        foreach (Language lang in System.Enum.GetValues(Language.English.GetType()))
+        foreach (Language lang in System.Enum.GetValues(typeof(Language)))
         {
             langStrings.Add(lang.ToString());
-            languageIndexes[lang] = x;
-            languages[x] = lang;
-            x++;
+            languageIndexes[lang] = index;
+            languages[index] = lang;
+            index++;
         }
 
         // Only the first letter of the name is capitalised, so english becomes English.
@@ -35,13 +35,13 @@ public class LanguageOption : MonoBehaviour
     {
         // Moves to the next language and wraps to 0 once the index reaches TextSystem's language
         // count.
-        int x = languageIndexes[(Language)SettingsSaver.saveData.LanguageOption] + 1;
-        if (x >= TextSystem.instance.languages.Count)
+        int nextIndex = languageIndexes[(Language)SettingsSaver.saveData.LanguageOption] + 1;
+        if (nextIndex >= TextSystem.instance.languages.Count)
         {
-            x = 0;
+            nextIndex = 0;
         }
-        SettingsSaver.saveData.LanguageOption = (int)languages[x];
-        TextSystem.instance.SetLanguage(x);
+        SettingsSaver.saveData.LanguageOption = (int)languages[nextIndex];
+        TextSystem.instance.SetLanguage(nextIndex);
         // Rewrites the label of the current option, so this must run while this option is
         // selected.
         po.texts[po.currentOption].text = $"<sprite=9>Language: {TextSystem.instance.languages[SettingsSaver.saveData.LanguageOption].ToString().First().ToString().ToUpper() + TextSystem.instance.languages[SettingsSaver.saveData.LanguageOption].ToString().Substring(1)}";

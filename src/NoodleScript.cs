@@ -77,25 +77,23 @@ public class NoodleScript : MonoBehaviour
 
         Vector2 dir = (Vector2)handle.localPosition - Vector2.Lerp(startPoint.localPosition, endPoint.localPosition, 0.5f);
 
-        float newD = GetComponent<LineRenderer>().startWidth;
-
         // The position count is set to the joint count before SetPosition, so every index in the
         // loop is valid.
         GetComponent<LineRenderer>().positionCount = joints.Count;
 
         // Skips bending when the ends nearly coincide or there is only one joint, which would make
-        // ns divide by zero.
+        // progress divide by zero.
         if (Vector2.Distance(startPoint.localPosition, endPoint.localPosition) > 0.01f && joints.Count > 1)
         {
             for (int i = 0; i < joints.Count; i++)
             {
-                // ns runs from 0 to 1 along the line, and the sine curve peaks at ns = 0.5. For
+                // progress runs from 0 to 1 along the line, and the sine curve peaks at 0.5. For
                 // example, with 5 joints the middle joint gets the full handle offset and both
                 // ends get none.
-                float ns = 1.0f * i / (joints.Count - 1);
+                float progress = 1.0f * i / (joints.Count - 1);
 
-                float x = Mathf.Lerp(startPoint.localPosition.x, endPoint.localPosition.x, ns) + dir.x * distance * Mathf.Sin(ns * 180 * Mathf.Deg2Rad);
-                float y = Mathf.Lerp(startPoint.localPosition.y, endPoint.localPosition.y, ns) + dir.y * distance * Mathf.Sin(ns * 180 * Mathf.Deg2Rad);
+                float x = Mathf.Lerp(startPoint.localPosition.x, endPoint.localPosition.x, progress) + dir.x * distance * Mathf.Sin(progress * 180 * Mathf.Deg2Rad);
+                float y = Mathf.Lerp(startPoint.localPosition.y, endPoint.localPosition.y, progress) + dir.y * distance * Mathf.Sin(progress * 180 * Mathf.Deg2Rad);
                 // Joints are always placed at a local z of 2.
                 float z = 2.0f;
 

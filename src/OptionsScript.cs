@@ -29,9 +29,9 @@ public class OptionsScript : MonoBehaviour {
 		}
 
 		framerateText.text = PlayerPrefs.GetInt("FramerateCap").ToString();
-		// setNames must be initialised before Start runs; a stored QualitySetting outside 0..3
+		// qualityNames must be initialised before Start runs; a stored QualitySetting outside 0..3
 		// throws here.
-		qualityText.text = setNames[PlayerPrefs.GetInt("QualitySetting")];
+		qualityText.text = qualityNames[PlayerPrefs.GetInt("QualitySetting")];
 
         // Only indices 0..2 are ever written by ChangeCharacter, so charSprites needs at least
         // three entries.
@@ -78,23 +78,23 @@ public class OptionsScript : MonoBehaviour {
 		Application.targetFrameRate = PlayerPrefs.GetInt("FramerateCap");
 	}
 
-    string[] setNames = new string[] { "Potato", "Low", "Medium", "High" };
+    string[] qualityNames = new string[] { "Potato", "Low", "Medium", "High" };
 
     public void SetQuality(int i) {
         // The wrap is worked out on the stored pref itself, so the saved value always ends up
-        // within 0..setNames.Length-1.
+        // within 0..qualityNames.Length-1.
         PlayerPrefs.SetInt("QualitySetting", PlayerPrefs.GetInt("QualitySetting") + i);
-        if (PlayerPrefs.GetInt("QualitySetting") >= setNames.Length) {
+        if (PlayerPrefs.GetInt("QualitySetting") >= qualityNames.Length) {
             PlayerPrefs.SetInt("QualitySetting", 0);
         }
         else if (PlayerPrefs.GetInt("QualitySetting") <= -1) {
-            PlayerPrefs.SetInt("QualitySetting", setNames.Length - 1);
+            PlayerPrefs.SetInt("QualitySetting", qualityNames.Length - 1);
         }
 
-        qualityText.text = setNames[PlayerPrefs.GetInt("QualitySetting")];
+        qualityText.text = qualityNames[PlayerPrefs.GetInt("QualitySetting")];
 	}
     /// <summary>
-    /// Applies the saved level; the level index matches the setNames order.
+    /// Applies the saved level; the level index matches the qualityNames order.
     /// </summary>
     public void SetQuality() {
         QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("QualitySetting"), true);

@@ -26,10 +26,10 @@ public class RedFilterIntensityScript : MonoBehaviour
         // not straight-line distance.
         float distX = Mathf.Abs(player.position.x - end.position.x);
         float distY = Mathf.Abs(player.position.y - end.position.y);
-        float distance = maxDist - distX - distY;
-        // Not clamped; Color.Lerp clamps t to 0..1. Example: distance 8 with maxDist 16 gives
+        float closeness = maxDist - distX - distY;
+        // Not clamped; Color.Lerp clamps t to 0..1. Example: closeness 8 with maxDist 16 gives
         // alpha 0.5.
-        alpha = distance / maxDist;
+        alpha = closeness / maxDist;
         mat.color = Color.Lerp(endColor, startColor, alpha);
     }
 }

@@ -26,23 +26,23 @@ public class ResolutionOptions : MonoBehaviour
         {
             // PlayerPrefs.GetInt returns 0 for a missing key, so a fresh install gets 384x256
             // fullscreen.
-            int r = PlayerPrefs.GetInt("Resolution");
-            if (r == 0)
+            int resolution = PlayerPrefs.GetInt("Resolution");
+            if (resolution == 0)
             {
                 Screen.fullScreen = true;
                 Screen.SetResolution(384, 256, true);
             }
-            if (r == 1)
+            if (resolution == 1)
             {
                 Screen.fullScreen = true;
                 Screen.SetResolution(768, 512, true);
             }
-            if (r == 2)
+            if (resolution == 2)
             {
                 Screen.fullScreen = true;
                 Screen.SetResolution(1152, 768, true);
             }
-            if (r == 3)
+            if (resolution == 3)
             {
                 Screen.fullScreen = true;
                 Screen.SetResolution(1920, 1080, true);
