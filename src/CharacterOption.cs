@@ -24,9 +24,9 @@ public class CharacterOption : MonoBehaviour
     {
         if (po == null)
             po = Object.FindObjectOfType<PauseOption>();
-        if (lastChar != (int)CharacterPack.currentChar)
+        if (lastChar != CharacterPack.currentChar)
         {
-            lastChar = (int)CharacterPack.currentChar;
+            lastChar = CharacterPack.currentChar;
             SetCharacter();
         }
     }
@@ -34,7 +34,7 @@ public class CharacterOption : MonoBehaviour
     public void SetCharacter()
     {
         // charIcons needs one entry per character value in the same order.
-        charSprite.sprite = charIcons[(int)CharacterPack.currentChar];
+        charSprite.sprite = charIcons[CharacterPack.currentChar];
         GetComponentInChildren<TextMeshProUGUI>().text = CharacterPack.activePack.name + " - by " + CharacterPack.activePack.author;
     }
     //Awake

@@ -27,8 +27,7 @@ public class GameOverScript : MonoBehaviour
     /// </summary>
     public static void SetGameOver()
     {
-        GameOverScript go = gameOverScript;
-        go.gameOverCanvas.SetActive(true);
+        gameOverScript.gameOverCanvas.SetActive(true);
         gameOver = true;
     }
 

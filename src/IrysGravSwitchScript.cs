@@ -28,8 +28,7 @@ public class IrysGravSwitchScript : MonoBehaviour
     public void PlaySound()
     {
         // Looks up the first AudioSource on this object or its children on every call.
-        AudioSource aSource = GetComponentInChildren<AudioSource>();
-        aSource.Play();
+        GetComponentInChildren<AudioSource>().Play();
     }
 
     public void Deactivate()

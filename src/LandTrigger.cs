@@ -11,8 +11,7 @@ public class LandTrigger : MonoBehaviour
     /// </summary>
     public void Land()
     {
-        PlayerScript pc = GetComponentInParent<PlayerScript>();
-        if (pc != null)
+        if (GetComponentInParent<PlayerScript>() != null)
         {
             methods.Invoke();
         }

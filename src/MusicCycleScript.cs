@@ -22,7 +22,7 @@ public class MusicCycleScript : MonoBehaviour
         // Converts tempo to seconds per beat. For example, 120 bpm gives 0.5 seconds.
         timePerBeat = 60 / bpm;
         // Multiplies in place, so running Start again would compound the value.
-        samplesPerBeat = (int)samplesPerBeat * (int)cm.numFrames;
+        samplesPerBeat *= (int)cm.numFrames;
     }
 
     // Update is called once per frame
@@ -33,7 +33,7 @@ public class MusicCycleScript : MonoBehaviour
             // Start has made samplesPerBeat the length of the whole cycle, so playback time wraps
             // every samplesPerBeat seconds and is divided into frame units. For example, with 4
             // frames and a cycle of 8, a time of 9 gives 1 mod 8 over 2, which is 0.5.
-            cm.frameNumberFixed = (float)(musicSource.time % samplesPerBeat) / (samplesPerBeat / cm.numFrames);
+            cm.frameNumberFixed = (musicSource.time % samplesPerBeat) / (samplesPerBeat / cm.numFrames);
         }
     }
 

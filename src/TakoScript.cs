@@ -22,12 +22,11 @@ public class TakoScript : MonoBehaviour
         // Fresh events replace any listeners set in the inspector.
         touchMethods = new UnityEvent();
         bounceMethods = new UnityEvent();
-        rend = gameObject.GetComponent<SpriteRenderer>();
+        rend = GetComponent<SpriteRenderer>();
 
         // Random.Range with ints excludes the maximum, so this gives 0 or 1, an even chance of
         // each sprite.
-        int color = Random.Range(0, 2);
-        if (color == 1)
+        if (Random.Range(0, 2) == 1)
         {
             rend.sprite = orangeTako;
         }
