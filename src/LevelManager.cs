@@ -34,7 +34,7 @@ public class LevelManager : MonoBehaviour
             // The CompleteScreen/LevelScreenshot path must exist under the button, or this throws.
             SpriteRenderer levelImageInCompleteScreen = finishButton.transform.Find("CompleteScreen").Find("LevelScreenshot").GetComponent<SpriteRenderer>();
             // 36 / 300 = 0.12 on x and y.
-            levelImageInCompleteScreen.transform.localScale = new Vector3(1f * 36f / 300f, 1f * 36f / 300f, 1f);
+            levelImageInCompleteScreen.transform.localScale = new Vector3(36f / 300f, 36f / 300f, 1f);
             // Uses the first Camera that FindObjectOfType returns.
             levelImageInCompleteScreen.sprite = FindObjectOfType<Camera>().Screenshot();
         }

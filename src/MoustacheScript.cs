@@ -32,8 +32,6 @@ public class MoustacheScript : MonoBehaviour
         GetComponent<SpriteRenderer>().enabled = !dead;
         GetComponent<MeshRenderer>().enabled = !dead;
 
-        UnityEngine.Color c = new UnityEngine.Color(1.0f, 0.27f, 0.0f);
-
         //gradually increase in value to collected size
         if (dead)
         {
@@ -41,7 +39,7 @@ public class MoustacheScript : MonoBehaviour
             // scale magnitude reaches 2.1.
             if (transform.localScale.magnitude < 2.1)
             {
-                transform.localScale += new UnityEngine.Vector3(3f, 3f, 3f) * Time.deltaTime * 60;
+                transform.localScale += new Vector3(3f, 3f, 3f) * Time.deltaTime * 60;
             }
 
             //gradually decrease color saturation
@@ -65,11 +63,11 @@ public class MoustacheScript : MonoBehaviour
     /// Any 2D trigger overlap counts, and the position is recorded only while the moustache is not
     /// yet dead.
     /// </summary>
-    public virtual void OnTriggerEnter2D(UnityEngine.Collider2D collision)
+    public virtual void OnTriggerEnter2D(Collider2D collision)
     {
         if (!dead)
         {
-            GameObject vfx = Instantiate(vfxPrefab, transform.position, UnityEngine.Quaternion.identity);
+            GameObject vfx = Instantiate(vfxPrefab, transform.position, Quaternion.identity);
             // Copies this moustache's texture onto the particle material so the burst matches the
             // pickup.
             vfx.GetComponent<ParticleSystemRenderer>().material.SetTexture("_MainTex", GetComponent<MeshRenderer>().sharedMaterial.GetTexture("_MainTex"));

@@ -21,7 +21,7 @@ public class MusicChangeTrigger : MonoBehaviour
     /// Switches the music track and restarts the beat cycle from its first frame, so visuals line
     /// up with the new track.
     /// </summary>
-    public void OnTriggerEnter2D(UnityEngine.Collider2D collision)
+    public void OnTriggerEnter2D(Collider2D collision)
     {
         if (MusicLooper.looper != null)
         {

@@ -64,7 +64,7 @@ public class Tools {
     }
 
     public static Vector3 SDamp(Vector3 source, Vector3 target, float smoothing, float dt) {
-        return SDamp(Quaternion.identity, Quaternion.FromToRotation(new Vector3(source.x, source.y, source.z), new Vector3(target.x, target.y, target.z)), smoothing, dt) * new Vector3(source.x, source.y, source.z);
+        return SDamp(Quaternion.identity, Quaternion.FromToRotation(source, target), smoothing, dt) * source;
     }
 
     public static Vector3 ClosestPointOnLine(Vector3 p, Vector3 a, Vector3 b) {
