@@ -77,9 +77,8 @@ public class BouncyScript : MonoBehaviour
                 }
             }
 
-            // Both sides of the first test are identical, so only the 180-degree check decides; it
-            // moves targetRot to the other side of the wrap so rotation takes the short way.
-            if (Mathf.Sign(startRot - targetRot) == Mathf.Sign(startRot - targetRot) && Mathf.Abs(startRot - targetRot) > 180f)
+            // Moves targetRot to the other side of the wrap so rotation takes the short way.
+            if (Mathf.Abs(startRot - targetRot) > 180f)
                 targetRot = startRot + Mathf.Sign(startRot - targetRot) * 360.0f + (targetRot - startRot);
 
             float oldRot = transform.rotation.eulerAngles.z;

@@ -134,11 +134,7 @@ public class DoodleLineScript : MonoBehaviour
 
     public bool IsDrawn()
     {
-        if (GetComponent<StateEngine>().isDrawn == true)
-        {
-            return true;
-        }
-        else { return false; }
+        return GetComponent<StateEngine>().isDrawn;
     }
 
     public void Awake()

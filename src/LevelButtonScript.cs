@@ -131,11 +131,6 @@ public class LevelButtonScript : Poundable
         }
     }
 
-    public LevelButtonScript()
-    {
-        
-    }
-
     public virtual void Awake()
     {
         

@@ -58,7 +58,7 @@ public class TouchButton : MonoBehaviour {
     /// distance.
     /// </summary>
     public bool CheckPoint(Vector3 point) {
-        return ((point - transform.position).magnitude <= radius) ? true : false;
+        return (point - transform.position).magnitude <= radius;
     }
 
     public void Awake() {}
