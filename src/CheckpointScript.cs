@@ -29,16 +29,16 @@ public class CheckpointScript : MonoBehaviour
     {
     }
     //Sets the activity state
-    public void SetActive(bool b)
+    public void SetActive(bool active)
     {
         if(anim != null)
         {
-            anim.SetBool("Dead", !b);
+            anim.SetBool("Dead", !active);
         }
         if(clockFaceRend != null)
         {
             // An inactive checkpoint has its face set to almost black.
-            if (b)
+            if (active)
                 clockFaceRend.material.color = currentColor;
             else
                 clockFaceRend.material.color = new Color(0.01f, 0.01f, 0.01f);

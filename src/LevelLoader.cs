@@ -54,10 +54,10 @@ public class LevelLoader : MonoBehaviour
         }
     }
 
-    public void LoadLevel(int l)
+    public void LoadLevel(int levelNumber)
     {
         if (StartLoad) return;
-        level = l;
+        level = levelNumber;
         levelName = null;
         startLoad = true;
         Observer.OnLoadNewScene();
@@ -66,10 +66,10 @@ public class LevelLoader : MonoBehaviour
         StartCoroutine("LoadYourAsyncScene");
     }
 
-    public void LoadLevel(string s)
+    public void LoadLevel(string sceneName)
     {
         if (StartLoad) return;
-        levelName = s;
+        levelName = sceneName;
         startLoadString = true;
         Observer.OnLoadNewScene();
         StopCoroutine("LoadYourAsyncSceneString");

@@ -78,17 +78,17 @@ public class MusicLooper : MonoBehaviour
         }
     }
 
-    public void SetMusic(int i)
+    public void SetMusic(int track)
     {
-        SetMusic(i, 1); 
+        SetMusic(track, 1); 
     }
 
-    public void SetMusic(int i, float v)
+    public void SetMusic(int track, float volume)
     {
         victory = false;
         canPlayNext = true;
 
-        currentTrack = i;
+        currentTrack = track;
 
         // Same end-of-list test as in Update. Tracks above 1 loop, track 1 plays once, and track 0
         // keeps the previous looping state.
@@ -106,14 +106,14 @@ public class MusicLooper : MonoBehaviour
         if (musicTracks.Count == 0 || currentTrack == -1)
         {
             aSource.clip = victoryMusic;
-            aSource.volume = v;
+            aSource.volume = volume;
             return;
         }
 
         if (currentTrack >= 0 && currentTrack < musicTracks.Count && musicTracks[currentTrack] != null)
             aSource.clip = musicTracks[currentTrack].clip;
 
-        aSource.volume = v;
+        aSource.volume = volume;
     }
 
     public void SetVictory()

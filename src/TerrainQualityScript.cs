@@ -28,12 +28,12 @@ public class TerrainQualityScript : MonoBehaviour
     /// <summary>
     /// Only the preference is stored; Update applies it on the next frame.
     /// </summary>
-    public void SetDetailDist(float d)
+    public void SetDetailDist(float level)
     {
-        PlayerPrefs.SetFloat("TerrainDistance", d);
+        PlayerPrefs.SetFloat("TerrainDistance", level);
     }
-    public void SetDetailDens(float d)
+    public void SetDetailDens(float level)
     {
-        PlayerPrefs.SetFloat("TerrainDensity", d);
+        PlayerPrefs.SetFloat("TerrainDensity", level);
     }
 }
