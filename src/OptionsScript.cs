@@ -53,10 +53,10 @@ public class OptionsScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Steps by i and wraps at both ends; for example, index 0 with i = -1 becomes Count - 1.
+	/// Steps by step and wraps at both ends; for example, index 0 with step -1 becomes Count - 1.
 	/// </summary>
-	public void SetFramerate(int i) {
-		currentFramerateIndex += i;
+	public void SetFramerate(int step) {
+		currentFramerateIndex += step;
 		if (currentFramerateIndex >= framerates.Count) {
 			currentFramerateIndex = 0;
 		}
@@ -80,10 +80,10 @@ public class OptionsScript : MonoBehaviour {
 
     string[] qualityNames = new string[] { "Potato", "Low", "Medium", "High" };
 
-    public void SetQuality(int i) {
+    public void SetQuality(int step) {
         // The wrap is worked out on the stored pref itself, so the saved value always ends up
         // within 0..qualityNames.Length-1.
-        PlayerPrefs.SetInt("QualitySetting", PlayerPrefs.GetInt("QualitySetting") + i);
+        PlayerPrefs.SetInt("QualitySetting", PlayerPrefs.GetInt("QualitySetting") + step);
         if (PlayerPrefs.GetInt("QualitySetting") >= qualityNames.Length) {
             PlayerPrefs.SetInt("QualitySetting", 0);
         }

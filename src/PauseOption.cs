@@ -51,8 +51,8 @@ public class PauseOption : MonoBehaviour {
 	/// Wraps in both directions. With an empty list the index becomes 0 and the text is left
 	/// unchanged.
 	/// </summary>
-	public void CycleSelection(int i) {
-		currentSelection += i;
+	public void CycleSelection(int step) {
+		currentSelection += step;
 		if (currentSelection < 0) {
 			currentSelection = selectionStrings.Count - 1;
 		}
@@ -93,11 +93,11 @@ public class PauseOption : MonoBehaviour {
     /// <summary>
     /// Adds a new label under optionContent, keeps it in texts and adds action to methods.
     /// </summary>
-    public void AddOption(string label, UnityAction action) {
-        GameObject option = new GameObject(label);
+    public void AddOption(string text, UnityAction action) {
+        GameObject option = new GameObject(text);
         option.transform.SetParent(optionContent, false);
         TextMeshProUGUI optionText = option.AddComponent<TextMeshProUGUI>();
-        optionText.text = label;
+        optionText.text = text;
         texts.Add(optionText);
         methods.AddListener(action);
     }
