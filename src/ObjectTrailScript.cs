@@ -58,12 +58,11 @@ public class ObjectTrailScript : MonoBehaviour
 
             for (int i = 0; i < positions.Count; i++)
             {
-                MoustacheScript m;
                 // Needs at least as many trail objects as positions, each carrying a
                 // MoustacheScript.
-                m = trailObjects[i].GetComponent<MoustacheScript>();
+                MoustacheScript moustache = trailObjects[i].GetComponent<MoustacheScript>();
 
-                m.transform.position = positions[i];
+                moustache.transform.position = positions[i];
             }
         }
     }
