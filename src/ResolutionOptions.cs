@@ -23,30 +23,28 @@ public class ResolutionOptions : MonoBehaviour
     /// </summary>
     public void SetResolution()
     {
+        // PlayerPrefs.GetInt returns 0 for a missing key, so a fresh install gets 384x256
+        // fullscreen.
+        int resolution = PlayerPrefs.GetInt("Resolution");
+        if (resolution == 0)
         {
-            // PlayerPrefs.GetInt returns 0 for a missing key, so a fresh install gets 384x256
-            // fullscreen.
-            int resolution = PlayerPrefs.GetInt("Resolution");
-            if (resolution == 0)
-            {
-                Screen.fullScreen = true;
-                Screen.SetResolution(384, 256, true);
-            }
-            if (resolution == 1)
-            {
-                Screen.fullScreen = true;
-                Screen.SetResolution(768, 512, true);
-            }
-            if (resolution == 2)
-            {
-                Screen.fullScreen = true;
-                Screen.SetResolution(1152, 768, true);
-            }
-            if (resolution == 3)
-            {
-                Screen.fullScreen = true;
-                Screen.SetResolution(1920, 1080, true);
-            }
+            Screen.fullScreen = true;
+            Screen.SetResolution(384, 256, true);
+        }
+        if (resolution == 1)
+        {
+            Screen.fullScreen = true;
+            Screen.SetResolution(768, 512, true);
+        }
+        if (resolution == 2)
+        {
+            Screen.fullScreen = true;
+            Screen.SetResolution(1152, 768, true);
+        }
+        if (resolution == 3)
+        {
+            Screen.fullScreen = true;
+            Screen.SetResolution(1920, 1080, true);
         }
     }
 }
